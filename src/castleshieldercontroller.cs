@@ -356,7 +356,7 @@ public class castleshieldercontroller : MonoBehaviourPunCallbacks
                 secontroller.PlayOneShot(superbreakse);
                 actcode++;
                 Instantiate(toujunnparticle).transform.position = new Vector3(-4.5f, -6f, 0);
-                attackcall(150, 1, 2, attackdef + manager.getstatus(2, 1), 0, false, "magic");
+                attackcall(150, 1, 2, attackdef + manager.getstatus(2, 2), 0, false, "magic");
 
             }
 

@@ -90,7 +90,6 @@ public class fcharactertemplate : MonoBehaviourPunCallbacks
                 if (time > 1833)
                 {
                     actcode += 1;
-                    // Called with place 1 for both players.
                     boostreset(1, 1);
                 }
             }
@@ -147,7 +146,7 @@ public class fcharactertemplate : MonoBehaviourPunCallbacks
                 if (time > 1833)
                 {
                     actcode += 1;
-                    boostreset(1, 1);
+                    boostreset(2, 1);
                 }
             }
 

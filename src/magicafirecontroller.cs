@@ -77,7 +77,7 @@ public class magicafirecontroller : MonoBehaviourPunCallbacks
                 // Random.Range(1, 3) gives 1 or 2, so the burn has a 50% chance.
                 if (Random.Range(1, 3) == 1) {
                     if (target != GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber || menucontroller.getoffline()) {
-                        GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(0f,0f,0f), target, 12 * (GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber) + 2) / 2, 11, 22000, "バーニング３", 5000);
+                        GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(0f,0f,0f), target, 12 * (GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(3 - target) + 2) / 2, 11, 22000, "バーニング３", 5000);
                     }
                 }
                 Destroy(this.gameObject);

@@ -704,6 +704,7 @@ public class menucontroller : MonoBehaviour
 					hpcpu[0] = 9999999;
 					mpcpu[0] = 1;
 					defcpu[0] = 50;
+					charanamecpu[0] = "ロボかかし";
 				}
 				// windownum 5 is the tutorial, which never reaches this handler. Its own launch
 				// code below sets the same values.
@@ -2026,8 +2027,8 @@ public class menucontroller : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Draws three distinct computer characters from 0 to 3. A redraw is checked only against one
-	/// earlier slot at a time, so a later redraw can still repeat a slot that was already checked.
+	/// Draws three distinct computer characters from 0 to 3. A redraw is checked again against
+	/// every earlier slot.
 	/// </summary>
 	public void setenemy()
 	{
@@ -2036,9 +2037,10 @@ public class menucontroller : MonoBehaviour
 			int charanum = UnityEngine.Random.Range(0,4);
 			for(int n = 0;n < i;++n)
 			{
-				while(charanumcpu[n] == charanum)
+				if(charanumcpu[n] == charanum)
 				{
 					charanum = UnityEngine.Random.Range(0,4);
+					n = -1;
 				}
 			}
 			charanumcpu[i] = charanum;

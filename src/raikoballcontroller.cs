@@ -93,23 +93,23 @@ public class raikoballcontroller : MonoBehaviourPunCallbacks
       if(UnityEngine.Random.Range(1, 11)==1)
         {
           if(target!=GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber||menucontroller.getoffline()){
-            // Amount is -15*(boost+2)/2 using integer division on the local player's boost: boost
+            // Amount is -15*(boost+2)/2 using integer division on the attacker's boost: boost
             // 0 gives -15, boost 1 gives -22.
-            GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber)+2)/2, 1, 25000, "雷鼓六電大玉弾", 0);
+            GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(3 - target)+2)/2, 1, 25000, "雷鼓六電大玉弾", 0);
       }
     }
 
       if(UnityEngine.Random.Range(1, 11)==1)
         {
           if(target!=GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber||menucontroller.getoffline()){
-             GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber)+2)/2, 2, 25000, "雷鼓六電大玉弾", 0);
+             GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(3 - target)+2)/2, 2, 25000, "雷鼓六電大玉弾", 0);
        }
       }
 
       if(UnityEngine.Random.Range(1, 11)==1)
         {
           if(target!=GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber||menucontroller.getoffline()){
-            GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(GameObject.Find("Main Camera").GetComponent<gamemanager>().yournumber)+2)/2, 3, 25000, "雷鼓六電大玉弾", 0);
+            GameObject.Find("Main Camera").GetComponent<gamemanager>().statuscall(new Vector3(-15 + target * 10, 0, 0), target, -15*(GameObject.Find("Main Camera").GetComponent<gamemanager>().boostget(3 - target)+2)/2, 3, 25000, "雷鼓六電大玉弾", 0);
            }
         }
 
