@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -146,7 +147,7 @@ namespace DG.Tweening
 
         // ---- Component: tweens recorded with this target
         public static int DOKill(this Component target, bool complete = false) { return DOTween.bytarget(target, complete, true); }
-        public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.bytarget(target, true, false); }
+        public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.bytarget(target, true, false, withCallbacks); }
 
         // ---- Audio, Sprite, UI and TextMeshPro modules
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
@@ -285,7 +286,12 @@ namespace DG.Tweening
                     if (!istag(tok)) seen++;
                 }
             }
-            return sb.ToString();
+            // drop tag pairs left empty at the cut, e.g. <size=40></size>
+            string r = sb.ToString(), e;
+            while ((e = emptypair.Replace(r, "")) != r) r = e;
+            return r;
         }
+
+        static readonly Regex emptypair = new Regex(@"<([A-Za-z]+)(=[^<>]*)?></\1>");
     }
 }

@@ -78,8 +78,8 @@ namespace DG.Tweening
 
     public sealed class Sequence : Tween
     {
-        struct item { public float at; public Tween tween; public TweenCallback callback; }
-        readonly List<item> items = new List<item>();
+        struct Entry { public float at; public Tween tween; public TweenCallback callback; }
+        readonly List<Entry> items = new List<Entry>();
         double last = -1;               // eased position reached so far
 
         internal Sequence() { ease = Ease.Linear; }
@@ -91,7 +91,7 @@ namespace DG.Tweening
                 DOTween.running.Remove(t);
                 t.owner = this;
             }
-            var it = new item { at = at, tween = t, callback = cb };
+            var it = new Entry { at = at, tween = t, callback = cb };
             int i = items.Count;
             while (i > 0 && items[i - 1].at > at) i--;
             items.Insert(i, it);
@@ -168,14 +168,14 @@ namespace DG.Tweening
             random = new Random(0);
         }
 
-        internal static int bytarget(UnityEngine.Object target, bool complete, bool kill)
+        internal static int bytarget(UnityEngine.Object target, bool complete, bool kill, bool withCallbacks = false)
         {
             int n = 0;
             foreach (var t in running.ToArray())
             {
                 if (!t.active || t.owner != null || !ReferenceEquals(t.target, target)) continue;
                 n++;
-                if (complete) t.Complete();
+                if (complete) t.Complete(withCallbacks);
                 if (kill) t.Kill();
             }
             return n;
