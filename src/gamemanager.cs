@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine.UI;
 using Photon.Chat;
 using DG.Tweening;
+using UnityEngine.SceneManagement;
 public partial class gamemanager : MonoBehaviourPunCallbacks
 {
     public AudioSource secontroller;
@@ -363,12 +364,14 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         sevolume=PlayerPrefs.GetFloat("SEVOLUME",0.5f);
         bgmvolume=PlayerPrefs.GetFloat("BGMVOLUME",0.5f);
         
+        effectcontroller=GetComponent<damageeffectcontroller>();
+        this.characterspritereturner=GetComponent<characterspritereturner>();
+        // Damage totals are static, so they carry over between scenes; they are cleared here
+        // before any match, online or offline, counts again.
+        firstdamage=0;
+        seconddamage=0;
         if(!menucontroller.getoffline()){//オンラインで
             secontroller.PlayOneShot(matchstartse);
-            // Damage totals are static, so they carry over between scenes; they are cleared here
-            // before an online match counts again.
-            firstdamage=0;
-            seconddamage=0;
             // Both frame bars widen to 3600 by 10 over 0.5 s. The tweens start before matching()
             // and keep running while it does.
             bmwaku1.GetComponent<RectTransform>().DOSizeDelta(new Vector2(3600,10),0.5f);
@@ -378,27 +381,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             // step with the frame animation.
             DOTween.To (() => matchingtextspacing, (n) => matchingtextspacing = n, 0, 0.5f);
             DOTween.To (() => searchingforenemyspacing, (n) => searchingforenemyspacing = n, 0, 0.5f);
-            // These components are only fetched in the online branch, so offline play must not
-            // rely on effectcontroller or characterspritereturner from here.
-            effectcontroller=GetComponent<damageeffectcontroller>();
-            this.characterspritereturner=GetComponent<characterspritereturner>();
-            // Set from the same flag that chose this branch, so it is false whenever this line
-            // runs.
-            PhotonNetwork.OfflineMode=menucontroller.getoffline();
-
-
-            // Only reached inside the online branch, after getoffline() was already false, so this
-            // CPU setup never runs here as written; the CPU is loaded only by the tutorial path
-            // below.
-            if(menucontroller.getoffline())
-            {
-                // AllBuffered keeps the call in the room buffer, so a player who joins later still
-                // receives slot 2's status before spawncharacter.
-                photonView.RPC("statusload",RpcTarget.AllBuffered,2,menucontroller.getcharanumcpu(),menucontroller.gethpcpu(),menucontroller.getmpcpu(),menucontroller.getatkcpu(),menucontroller.getdefcpu(),menucontroller.getmpwcpu(),menucontroller.getbspcpu(),menucontroller.getneedmpcpu(),menucontroller.getcharanamecpu(),"CPU",menucontroller.getjobcpu(),0,menucontroller.getattacknamecpu(),menucontroller.getmagicnamecpu());
-                // Must follow statusload, because it reads secondcharanumber[0], which that call
-                // fills in.
-                photonView.RPC("spawncharacter",RpcTarget.AllBuffered,2,secondcharanumber[0]);
-            }
+            PhotonNetwork.OfflineMode=false;
 
                 matching();
         }
@@ -420,14 +403,466 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 // Moves the tutorial window into view at (500, 290) after the tutorial object is
                 // turned on.
                 tutorialwindow.transform.localPosition = new Vector3(500,290,0);
-                // Called directly rather than by RPC, so only this client loads the tutorial
-                // opponent into slot 2 with the display name "TUTORIAL".
-                statusload(2,menucontroller.getcharanumcpu(),menucontroller.gethpcpu(),menucontroller.getmpcpu(),menucontroller.getatkcpu(),menucontroller.getdefcpu(),menucontroller.getmpwcpu(),menucontroller.getbspcpu(),menucontroller.getneedmpcpu(),menucontroller.getcharanamecpu(),"TUTORIAL",menucontroller.getjobcpu(),0,menucontroller.getattacknamecpu(),menucontroller.getmagicnamecpu());
             }
+
+            // Offline mode makes the local room at once (OnConnectedToMaster, then OnJoinedRoom),
+            // which loads and spawns player 1, so matching() is not called offline.
+            PhotonNetwork.OfflineMode=true;
+            // AllBuffered keeps the call in the room buffer, so a player who joins later still
+            // receives slot 2's status before spawncharacter.
+            photonView.RPC("statusload",RpcTarget.AllBuffered,2,menucontroller.getcharanumcpu(),menucontroller.gethpcpu(),menucontroller.getmpcpu(),menucontroller.getatkcpu(),menucontroller.getdefcpu(),menucontroller.getmpwcpu(),menucontroller.getbspcpu(),menucontroller.getneedmpcpu(),menucontroller.getcharanamecpu(),menucontroller.gettutorial()?"TUTORIAL":"CPU",menucontroller.getjobcpu(),0,menucontroller.getattacknamecpu(),menucontroller.getmagicnamecpu());
+            // Must follow statusload, because it reads secondcharanumber[0], which that call
+            // fills in.
+            photonView.RPC("spawncharacter",RpcTarget.AllBuffered,2,secondcharanumber[0]);
         }
 
         
         
+    }
+
+    int lasttimestamp;//前フレームのサーバー時刻
+    bool clockstarted;
+    int boostreserve;//予約したboost
+    int boostchargepoint = 160000;//boost1つに要るカウント(bsp×ms)
+
+    void Update()
+    {
+        int now = PhotonNetwork.ServerTimestamp;
+        int dt = clockstarted ? now - lasttimestamp : 0;
+        lasttimestamp = now;
+        clockstarted = true;
+
+        if (gamestarttime >= 0 && gamefinishtime < 0)
+        {
+            gamestarttime += dt;
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            if (cooltime[i] > 0)
+            {
+                cooltime[i] -= dt;
+            }
+        }
+
+        if (changetime > 0)
+        {
+            changetime -= dt;
+            if (changetime <= 0 && gamefinishtime < 0)
+            {
+                changefromoutside(yournumber, changenum);
+            }
+        }
+        if (changetimecpu > 0)
+        {
+            changetimecpu -= dt;
+            if (changetimecpu <= 0 && gamefinishtime < 0)
+            {
+                changefromoutside(2, changenumcpu);
+            }
+        }
+
+        for (int k = 1; k <= 2; k++)
+        {
+            if (firstkillpoint == k && gamefinishtime < 0)
+            {
+                knockout(1);
+            }
+            if (secondkillpoint == k && gamefinishtime < 0)
+            {
+                knockout(2);
+            }
+        }
+        if (firstkilltime > 0)
+        {
+            firstkilltime -= dt;
+            if (firstkilltime <= 4300 && firstkilltime + dt > 4300 && firstlife > 0 && gamefinishtime < 0 && (yournumber == 1 || menucontroller.getoffline()))
+            {
+                changefromoutside(1, 1, true);
+            }
+        }
+        if (secondkilltime > 0)
+        {
+            secondkilltime -= dt;
+            if (secondkilltime <= 4300 && secondkilltime + dt > 4300 && secondlife > 0 && gamefinishtime < 0 && (yournumber == 2 || menucontroller.getoffline()))
+            {
+                changefromoutside(2, 1, true);
+            }
+        }
+
+        statusupkeep(dt);
+        boostcharge(1, dt);
+        boostcharge(2, dt);
+
+        if (firstguardboosttime > 0)
+        {
+            firstguardboosttime -= dt * 10;
+            if (firstguardboosttime <= 0 && firstguardpoint == 3)
+            {
+                guardboostend(1);
+            }
+        }
+        if (secondguardboosttime > 0)
+        {
+            secondguardboosttime -= dt * 10;
+            if (secondguardboosttime <= 0 && secondguardpoint == 3)
+            {
+                guardboostend(2);
+            }
+        }
+
+        if (gamefinishtime > 0)
+        {
+            gamefinishtime -= dt;
+            if (gamefinishtime <= 0)
+            {
+                gamefinishtime = 0;
+                totaltime = Mathf.Max(gamestarttime, 0);
+                PhotonNetwork.Disconnect();
+                SceneManager.LoadScene("resultscene");
+            }
+        }
+
+        commandinput();
+        screenupdate();
+    }
+
+    void commandinput()
+    {
+        int[] hp = yournumber == 1 ? firsthp : secondhp;
+        int[] mp = yournumber == 1 ? firstmp : secondmp;
+        int[] needmp = yournumber == 1 ? firstneedmp : secondneedmp;
+        int boost = yournumber == 1 ? firstboost : secondboost;
+        if (gamestarttime < 0 || gamefinishtime >= 0 || cooltime[yournumber - 1] > 0 || hp[0] <= 0 || changetime > 0)
+        {
+            return;
+        }
+
+        if (commandpage == 1)//メインのボード
+        {
+            if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.RightArrow))
+            {
+                secontroller.PlayOneShot(cursorse);
+                commandpage = Input.GetKeyDown(KeyCode.UpArrow) ? 2 : 3;
+                chosenskill = 1;
+                boostreserve = 0;
+            }
+            else if (Input.GetKeyDown(KeyCode.DownArrow))
+            {
+                secontroller.PlayOneShot(cursorse);
+                commandpage = 4;
+            }
+            else if (Input.GetKeyDown(KeyCode.LeftArrow))
+            {
+                commandpage = 5;
+                photonView.RPC("guardset", RpcTarget.AllViaServer, yournumber);
+            }
+        }
+        else if (commandpage == 2 || commandpage == 3)//ATTACK,MAGICの技リスト
+        {
+            if (Input.GetKeyDown(KeyCode.UpArrow) && chosenskill > 0)
+            {
+                secontroller.PlayOneShot(cursorse);
+                chosenskill--;
+            }
+            else if (Input.GetKeyDown(KeyCode.DownArrow) && chosenskill < 2)
+            {
+                secontroller.PlayOneShot(cursorse);
+                chosenskill++;
+            }
+            else if (Input.GetKeyDown(KeyCode.RightArrow) && boostreserve < boost)
+            {
+                secontroller.PlayOneShot(boostse);
+                boostreserve++;
+            }
+            else if (Input.GetKeyDown(KeyCode.LeftArrow))
+            {
+                secontroller.PlayOneShot(cancelse);
+                commandpage = 1;
+                boostreserve = 0;
+            }
+            else if (Input.GetKeyDown(KeyCode.Space))
+            {
+                if (commandpage == 3 && mp[0] < needmp[chosenskill])
+                {
+                    secontroller.PlayOneShot(cancelse);
+                    return;
+                }
+                secontroller.PlayOneShot(decidese);
+                photonView.RPC("boostactivate", RpcTarget.AllViaServer, yournumber, boostreserve);
+                photonView.RPC("callskill", RpcTarget.AllViaServer, yournumber, chosenskill, commandpage - 1, boostreserve);
+                photonView.RPC("actiontrigger", RpcTarget.AllViaServer, chosenskill + 1 + (commandpage - 2) * 3, yournumber);
+                commandpage = 1;
+                boostreserve = 0;
+            }
+        }
+        else if (commandpage == 4)//CHANGE
+        {
+            int n = 0;
+            if (Input.GetKeyDown(KeyCode.LeftArrow))
+            {
+                n = 1;
+            }
+            else if (Input.GetKeyDown(KeyCode.RightArrow))
+            {
+                n = 2;
+            }
+            else if (Input.GetKeyDown(KeyCode.UpArrow))
+            {
+                secontroller.PlayOneShot(cancelse);
+                commandpage = 1;
+            }
+            if (n != 0 && hp[n] > 0)
+            {
+                secontroller.PlayOneShot(decidese);
+                prechangefromoutside(yournumber, n);
+                changetime = 1000;
+                changenum = n;
+                commandpage = 1;
+            }
+            else if (n != 0)
+            {
+                secontroller.PlayOneShot(cancelse);
+            }
+        }
+        else if (commandpage == 5)//GUARD
+        {
+            if (Input.GetKeyDown(KeyCode.UpArrow) && boost >= 1)
+            {
+                if (yournumber == 1)
+                {
+                    firstboost--;
+                }
+                else
+                {
+                    secondboost--;
+                }
+                photonView.RPC("guardboost", RpcTarget.AllViaServer, yournumber);
+            }
+            else if (Input.GetKeyDown(KeyCode.DownArrow))
+            {
+                commandpage = 1;
+                photonView.RPC("guardreset", RpcTarget.AllViaServer, yournumber);
+            }
+        }
+    }
+
+    void knockout(int place)
+    {
+        int life;
+        if (place == 1)
+        {
+            firstkillpoint = 0;
+            firstlife--;
+            firstkilltime = 5300;
+            life = firstlife;
+        }
+        else
+        {
+            secondkillpoint = 0;
+            secondlife--;
+            secondkilltime = 5300;
+            life = secondlife;
+            changetimecpu = -5000;
+        }
+        if (place == yournumber)
+        {
+            commandpage = 1;
+            boostreserve = 0;
+            changetime = -5000;
+        }
+        if (life <= 0)
+        {
+            gamefinish();
+            return;
+        }
+        if (yournumber == place || menucontroller.getoffline())
+        {
+            if (getguard(place) != 10)
+            {
+                photonView.RPC("guardreset", RpcTarget.AllViaServer, place);
+            }
+            prechangefromoutside(place, 1, true);
+        }
+    }
+
+    void gamefinish()
+    {
+        gamefinishtime = 7000;
+        commandpage = 0;
+        System.Array.Copy(firsthp, firsthpstatic, firsthp.Length);
+        firstmaxhpstatic = firstmaxhp;
+        firstcharanamestatic = firstcharaname;
+        firstcharanumstatic = firstcharanumber;
+        firstlifestatic = firstlife;
+        System.Array.Copy(secondhp, secondhpstatic, secondhp.Length);
+        secondmaxhpstatic = secondmaxhp;
+        secondcharanamestatic = secondcharaname;
+        secondcharanumstatic = secondcharanumber;
+        secondlifestatic = secondlife;
+        // Both sides are held still through the 7000 ms finish, as OnPlayerLeftRoom does for the
+        // side that left.
+        cooltime[0] = 99999999;
+        cooltime[1] = 99999999;
+        commandboard.transform.DOScale(new Vector3(0.0f, 0.0f, 1f), 0.24f).SetEase(Ease.Linear);
+        for (int i = 0; i < 4; i++)
+        {
+            commands[i].transform.DOScale(new Vector3(0f, 0f, 1f), 0.24f).SetEase(Ease.InSine);
+        }
+    }
+
+    void boostcharge(int place, int dt)
+    {
+        int[] hp = place == 1 ? firsthp : secondhp;
+        if (gamestarttime < 0 || gamefinishtime >= 0 || hp[0] <= 0 || (cooltime[place - 1] > 0 && !coolboostcheck(place)) || mahicheck(place))
+        {
+            return;
+        }
+        if (place == 1)
+        {
+            firstboostcount += getstatus(4, 1) * dt;
+            if (firstboostcount >= boostchargepoint && firstboost < 5)
+            {
+                firstboostcount -= boostchargepoint;
+                firstboost++;
+                if (yournumber == 1)
+                {
+                    secontroller.PlayOneShot(boostgetse);
+                }
+            }
+            if (firstboost >= 5)
+            {
+                firstboost = 5;
+                firstboostcount = 0;
+            }
+        }
+        else
+        {
+            secondboostcount += getstatus(4, 2) * dt;
+            if (secondboostcount >= boostchargepoint && secondboost < 5)
+            {
+                secondboostcount -= boostchargepoint;
+                secondboost++;
+                if (yournumber == 2)
+                {
+                    secontroller.PlayOneShot(boostgetse);
+                }
+            }
+            if (secondboost >= 5)
+            {
+                secondboost = 5;
+                secondboostcount = 0;
+            }
+        }
+    }
+
+    bool mahicheck(int place)
+    {
+        int[] mahitime = place == 1 ? firstmahitime : secondmahitime;
+        int[] mahiobj = place == 1 ? firstmahiobj : secondmahiobj;
+        for (int i = 0; i < 10; i++)
+        {
+            if (mahitime[i] > 0 && mahiobj[i] != 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    void guardboostend(int place)
+    {
+        secontroller.PlayOneShot(boostguardremovese);
+        GameObject boostguard = place == 1 ? firstboostguard : secondboostguard;
+        if (place == 1)
+        {
+            firstguardpoint = 6;
+        }
+        else
+        {
+            secondguardpoint = 6;
+        }
+        if (boostguard != null)
+        {
+            boostguard.transform.DOScale(new Vector3(0f, 0f, 1f), 0.24f).SetEase(Ease.InSine);
+        }
+        if (yournumber == place)
+        {
+            boostedguardtext.GetComponent<Text>().DOFade(0f, 0.24f).SetEase(Ease.Linear);
+            boostguardtimetext.GetComponent<Text>().DOFade(0f, 0.24f).SetEase(Ease.Linear);
+        }
+    }
+
+    void statusupkeep(int dt)
+    {
+        statustime(1, firstatkuptime, firstatkup, firstatkupname, firstatkupobj, dt);
+        statustime(2, secondatkuptime, secondatkup, secondatkupname, secondatkupobj, dt);
+        statustime(1, firstatkdowntime, firstatkdown, firstatkdownname, firstatkdownobj, dt);
+        statustime(2, secondatkdowntime, secondatkdown, secondatkdownname, secondatkdownobj, dt);
+        statustime(1, firstdefuptime, firstdefup, firstdefupname, firstdefupobj, dt);
+        statustime(2, seconddefuptime, seconddefup, seconddefupname, seconddefupobj, dt);
+        statustime(1, firstdefdowntime, firstdefdown, firstdefdownname, firstdefdownobj, dt);
+        statustime(2, seconddefdowntime, seconddefdown, seconddefdownname, seconddefdownobj, dt);
+        statustime(1, firstmpwuptime, firstmpwup, firstmpwupname, firstmpwupobj, dt);
+        statustime(2, secondmpwuptime, secondmpwup, secondmpwupname, secondmpwupobj, dt);
+        statustime(1, firstmpwdowntime, firstmpwdown, firstmpwdownname, firstmpwdownobj, dt);
+        statustime(2, secondmpwdowntime, secondmpwdown, secondmpwdownname, secondmpwdownobj, dt);
+        statustime(1, firstbspuptime, firstbspup, firstbspupname, firstbspupobj, dt);
+        statustime(2, secondbspuptime, secondbspup, secondbspupname, secondbspupobj, dt);
+        statustime(1, firstbspdowntime, firstbspdown, firstbspdownname, firstbspdownobj, dt);
+        statustime(2, secondbspdowntime, secondbspdown, secondbspdownname, secondbspdownobj, dt);
+        statustime(1, firstcountertime, firstcounterrate, firstcountername, firstcounterobj, dt);
+        statustime(2, secondcountertime, secondcounterrate, secondcountername, secondcounterobj, dt);
+        statustime(1, firstmahitime, null, firstmahiname, firstmahiobj, dt);
+        statustime(2, secondmahitime, null, secondmahiname, secondmahiobj, dt);
+        statustime(1, firstcoolboosttime, null, firstcoolboostname, firstcoolboostobj, dt);
+        statustime(2, secondcoolboosttime, null, secondcoolboostname, secondcoolboostobj, dt);
+        statustime(1, firstyakedotime, firstyakedodamage, null, firstyakedoobj, dt, firstyakedospan);
+        statustime(2, secondyakedotime, secondyakedodamage, null, secondyakedoobj, dt, secondyakedospan);
+    }
+
+    /// <summary>
+    /// Counts one kind's ten slots down. A slot in use (its icon index is never 0) ends when its time
+    /// goes below 0: its value and name are cleared and its icon is hidden, which also frees it for
+    /// statuschange. With a span, the burn damage is dealt each time the time passes a multiple of
+    /// the span, sent once by the burned side's client (or offline).
+    /// </summary>
+    void statustime(int place, int[] time, int[] value, string[] name, int[] obj, int dt, int[] span = null)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            if (time[i] < 0)
+            {
+                continue;
+            }
+            if (span != null && span[i] > 0 && obj[i] != 0 && time[i] / span[i] != (time[i] - dt) / span[i] && (yournumber == place || menucontroller.getoffline()))
+            {
+                photonView.RPC("calldamage", RpcTarget.AllViaServer, place, 30, value[i], "火傷ダメージ");
+                photonView.RPC("attackhit", RpcTarget.AllViaServer, place, value[i]);
+            }
+            time[i] -= dt;
+            if (time[i] < 0 && obj[i] != 0)
+            {
+                if (value != null)
+                {
+                    value[i] = 0;
+                }
+                if (name != null)
+                {
+                    name[i] = "";
+                }
+                if (place == 1)
+                {
+                    firsteffects[obj[i]].SetActive(false);
+                    firsteffectcount--;
+                }
+                else
+                {
+                    secondeffects[obj[i]].SetActive(false);
+                    secondeffectcount--;
+                }
+                obj[i] = 0;
+            }
+        }
     }
 
 }
