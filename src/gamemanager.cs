@@ -713,7 +713,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     void boostcharge(int place, int dt)
     {
         int[] hp = place == 1 ? firsthp : secondhp;
-        if (gamestarttime < 0 || gamefinishtime >= 0 || hp[0] <= 0 || (cooltime[place - 1] > 0 && !coolboostcheck(place)) || mahicheck(place))
+        if (gamestarttime < 0 || gamefinishtime >= 0 || hp[0] <= 0 || (cooltime[place - 1] > 0 && !coolboostcheck(place)))
         {
             return;
         }
@@ -753,20 +753,6 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 secondboostcount = 0;
             }
         }
-    }
-
-    bool mahicheck(int place)
-    {
-        int[] mahitime = place == 1 ? firstmahitime : secondmahitime;
-        int[] mahiobj = place == 1 ? firstmahiobj : secondmahiobj;
-        for (int i = 0; i < 10; i++)
-        {
-            if (mahitime[i] > 0 && mahiobj[i] != 0)
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     void guardboostend(int place)
