@@ -524,4 +524,312 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         // characterobjects.
         return number.Length > 0 && number.All(n => n >= 0 && n < count);
     }
+
+    // What screenupdate showed last, so that the one-off effects start once.
+    int screentimestamp;
+    bool screenclockstarted;
+    int showncooltime;
+    int shownpage = -1;
+    bool[] knockoutshown = new bool[2];
+    bool gamesetshown;
+    int dps;//コンボ中のdps
+
+    /// <summary>
+    /// Writes the battle screen from the fields, once per frame at the end of Update. The lag
+    /// delays and the skill banners count here at 10 per ms, like the B-GUARD time (10000 = 1 s);
+    /// the practice combo counts in ms.
+    /// </summary>
+    public void screenupdate()
+    {
+        int now = PhotonNetwork.ServerTimestamp;
+        int dt = screenclockstarted ? now - screentimestamp : 0;
+        screentimestamp = now;
+        screenclockstarted = true;
+
+        // The tweened letter spacings of the intro, the exit and the result words.
+        matchingtext.GetComponent<TextMeshProUGUI>().characterSpacing = matchingtextspacing;
+        searchingforenemytext.GetComponent<TextMeshProUGUI>().characterSpacing = searchingforenemyspacing;
+        vstext.GetComponent<TextMeshProUGUI>().characterSpacing = vsspacing;
+        getreadytext.GetComponent<TextMeshProUGUI>().characterSpacing = getreadyspacing;
+        readyforthenext.GetComponent<TextMeshProUGUI>().characterSpacing = bereadyspacing;
+        gametext.GetComponent<TextMeshProUGUI>().characterSpacing = gamespacing;
+        youwintext.GetComponent<TextMeshProUGUI>().characterSpacing = youwinobject.GetComponent<RectTransform>().sizeDelta.y;
+        youwintext.GetComponent<TextMeshProUGUI>().fontSize = youwinobject.GetComponent<RectTransform>().sizeDelta.y;
+        youlosetext.GetComponent<TextMeshProUGUI>().characterSpacing = youloseobject.GetComponent<RectTransform>().sizeDelta.y;
+        youlosetext.GetComponent<TextMeshProUGUI>().fontSize = youloseobject.GetComponent<RectTransform>().sizeDelta.y;
+
+        //HP,MPバー
+        firsteffecthp = lagvalue(firsteffecthp, firsthp[0], firstmaxhp[0], ref firsthpdelaytime, dt);
+        firsteffectmp = lagvalue(firsteffectmp, firstmp[0], firstmaxmp[0], ref firstmpdelaytime, dt);
+        secondeffecthp = lagvalue(secondeffecthp, secondhp[0], secondmaxhp[0], ref secondhpdelaytime, dt);
+        secondeffectmp = lagvalue(secondeffectmp, secondmp[0], secondmaxmp[0], ref secondmpdelaytime, dt);
+        sidedisplay(firsthp, firstmaxhp, firstmp, firstmaxmp, firsteffecthp, firsteffectmp, firsthpbar, firstmpbar, firsthptext, firstmptext, firstsubbar, firstbar, firstdamagebar, firsthealbar, firstmpusebar, firstmphealbar);
+        sidedisplay(secondhp, secondmaxhp, secondmp, secondmaxmp, secondeffecthp, secondeffectmp, secondhpbar, secondmpbar, secondhptext, secondmptext, secondsubbar, secondbar, seconddamagebar, secondhealbar, secondmpusebar, secondmphealbar);
+        for (int i = 0; i < 3; i++)
+        {
+            firstchangebars[i].GetComponent<Image>().fillAmount = firstchangebareffect[i];
+            secondchangebars[i].GetComponent<Image>().fillAmount = secondchangebareffect[i];
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            killedbars[i].GetComponent<Image>().fillAmount = killedbareffect[i];
+        }
+
+        //BOOST: 整数部と次の1つまでの%
+        firstboosttext.GetComponent<Text>().text = firstboost.ToString();
+        firstboosttextms.GetComponent<Text>().text = "." + (firstboostcount * 100 / boostchargepoint).ToString("D2");
+        secondboosttext.GetComponent<Text>().text = secondboost.ToString();
+        secondboosttextms.GetComponent<Text>().text = "." + (secondboostcount * 100 / boostchargepoint).ToString("D2");
+
+        //クールタイム (seconds and ms, shown while it runs)
+        int cool = cooltime[yournumber - 1] > 0 && gamefinishtime < 0 ? cooltime[yournumber - 1] : 0;
+        if (cool <= 0 && showncooltime > 0 && gamefinishtime < 0)
+        {
+            secontroller.PlayOneShot(backfromcool);
+        }
+        showncooltime = cool;
+        cooltimetext.GetComponent<Text>().text = cool > 0 ? "COOLTIME" : "";
+        cooltimetexts.GetComponent<Text>().text = cool > 0 ? (cool / 1000).ToString() : "";
+        cooltimetextms.GetComponent<Text>().text = cool > 0 ? "." + (cool % 1000).ToString("D3") : "";
+
+        //B-GUARDの残り時間 (whole seconds, rounded up)
+        int guardtime = yournumber == 1 ? firstguardboosttime : secondguardboosttime;
+        boostguardtimetext.GetComponent<Text>().text = guardtime > 0 ? ((guardtime + 9999) / 10000).ToString() : "";
+
+        bannerout(ref firstskilltriggertime, 0, -750f, dt);
+        bannerout(ref secondskilltriggertime, 1, 750f, dt);
+
+        //技リストとCHANGEウィンドウ (own side)
+        bool skilllist = commandpage == 2 || commandpage == 3;
+        if (commandpage != shownpage)
+        {
+            shownpage = commandpage;
+            for (int i = 0; i < 3; i++)
+            {
+                skillcommands[i].transform.DOScale(skilllist ? new Vector3(1f, 1f, 1f) : new Vector3(0f, 0f, 1f), 0.12f);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                changewindow[i].transform.DOScale(commandpage == 4 ? new Vector3(1f, 1f, 1f) : new Vector3(0f, 0f, 1f), 0.12f);
+            }
+        }
+        string[] skillnames = yournumber == 1 ? (commandpage == 2 ? firstattackname : firstmagicname) : (commandpage == 2 ? secondattackname : secondmagicname);
+        int[] needmp = yournumber == 1 ? firstneedmp : secondneedmp;
+        for (int i = 0; i < 3; i++)
+        {
+            bool reserved = skilllist && i == chosenskill && boostreserve > 0;
+            skillcommandtexts[i].GetComponent<Text>().text = skilllist ? skillnames[i] : "";
+            mptexts[i].GetComponent<Text>().text = commandpage == 3 ? needmp[i].ToString() : "";
+            boostwindows[i].SetActive(reserved);
+            boosttexts[i].GetComponent<Text>().text = reserved ? "BOOST×" + boostreserve : "";
+        }
+        if (skilllist)
+        {
+            skillcursor.transform.position = skillcommands[chosenskill].transform.position;
+        }
+        int[] hp = yournumber == 1 ? firsthp : secondhp;
+        int[] maxhp = yournumber == 1 ? firstmaxhp : secondmaxhp;
+        int[] mp = yournumber == 1 ? firstmp : secondmp;
+        int[] maxmp = yournumber == 1 ? firstmaxmp : secondmaxmp;
+        int[] job = yournumber == 1 ? firstjob : secondjob;
+        string[] charaname = yournumber == 1 ? firstcharaname : secondcharaname;
+        for (int i = 0; i < 2; i++)
+        {
+            // changewindow 0 is the left key's fighter (slot 1), 1 the right key's (slot 2).
+            bool shown = commandpage == 4;
+            changetext[i].GetComponent<Text>().text = shown ? charaname[i + 1] : "";
+            changejobtext[i].GetComponent<Text>().text = shown ? getjobname(job[i + 1], false) : "";
+            changejobtext[i].GetComponent<Text>().color = getjobcolor(job[i + 1]);
+            changehptext[i].GetComponent<Text>().text = shown ? (hp[i + 1] > 0 ? hp[i + 1] : 0).ToString() : "";
+            changemptext[i].GetComponent<Text>().text = shown ? (mp[i + 1] > 0 ? mp[i + 1] : 0).ToString() : "";
+            barfill(changehpbar[i], hp[i + 1], maxhp[i + 1]);
+            barfill(changempbar[i], mp[i + 1], maxmp[i + 1]);
+        }
+
+        //サブウィンドウ: the intro of the skill under the cursor
+        if (menucontroller.getsubwindow())
+        {
+            subwindowtext.GetComponent<Text>().text = commandpage == 2 ? attackintros[chosenskill] : commandpage == 3 ? magicintros[chosenskill] : "";
+        }
+
+        //KNOCK OUT
+        for (int s = 0; s < 2; s++)
+        {
+            int killtime = s == 0 ? firstkilltime : secondkilltime;
+            if (killtime > 0 && !knockoutshown[s])
+            {
+                knockoutshown[s] = true;
+                secontroller.PlayOneShot(kose);
+                DOVirtual.DelayedCall(0.5f, () => secontroller.PlayOneShot(kose2));
+                knocktexts[s].GetComponent<Text>().text = "KNOCK";
+                outtexts[s].GetComponent<Text>().text = "OUT";
+                killedplayertexts[s].GetComponent<Text>().text = s == 0 ? firstname : secondname;
+                // The fallen fighter is still in slot 0 until the change at 4300.
+                killedcharactertexts[s].GetComponent<Text>().text = s == 0 ? firstcharaname[0] : secondcharaname[0];
+                killedreds[s].GetComponent<Image>().color = new Color(1f, 0f, 0f, 0.6f);
+                killedreds[s].GetComponent<Image>().DOFade(0f, 1f);
+                killedblacks[s].GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.6f);
+                killedblacks[s].GetComponent<Image>().DOFade(0f, 2f);
+                GameObject particle = Instantiate(knockoutparticle);
+                particle.transform.position = new Vector3(s == 0 ? -4.5f : 4.5f, -2.5f, 0f);
+            }
+            else if (killtime <= 0 && knockoutshown[s])
+            {
+                knockoutshown[s] = false;
+                knocktexts[s].GetComponent<Text>().text = "";
+                outtexts[s].GetComponent<Text>().text = "";
+                killedplayertexts[s].GetComponent<Text>().text = "";
+                killedcharactertexts[s].GetComponent<Text>().text = "";
+            }
+        }
+
+        //GAMESET
+        if (gamefinishtime > 0 && !gamesetshown)
+        {
+            gamesetshown = true;
+            int yourlife = yournumber == 1 ? firstlife : secondlife;
+            int enemylife = yournumber == 1 ? secondlife : firstlife;
+            bool win = yourlife != 0;
+            GameObject[] letters = win ? gamesettextswin : gamesettextslose;
+            secontroller.PlayOneShot(gamesetse);
+            for (int i = 0; i < 7; i++)
+            {
+                letters[i].GetComponent<Text>().text = "GAMESET".Substring(i, 1);
+                letters[i].transform.localScale = new Vector3(1f, 0f, 1f);
+                letters[i].transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutExpo);
+            }
+            DOVirtual.DelayedCall(2f, () =>
+            {
+                secontroller.PlayOneShot(gamesetse2);
+                (win ? youwintext : youlosetext).GetComponent<TextMeshProUGUI>().text = win ? "YOU WIN" : "YOU LOSE";
+                (win ? youwinobject : youloseobject).GetComponent<RectTransform>().DOSizeDelta(new Vector2(523.9f, 20f), 0.5f).SetEase(Ease.InSine);
+                // A perfect is the winner keeping all three fighters.
+                if ((win ? yourlife : enemylife) == 3)
+                {
+                    secontroller.PlayOneShot(perfectse);
+                    for (int i = 0; i < 7; i++)
+                    {
+                        perfecttexts[i].GetComponent<Text>().text = "PERFECT".Substring(i, 1);
+                    }
+                }
+            });
+        }
+
+        //練習用ウィンドウ: R resets the figures, Q leaves to the menu
+        if (menucontroller.getpractice())
+        {
+            if (combotime > 0)
+            {
+                // A hit sets combotime to 5000, so the DPS is taken at each hit of the combo, over
+                // at least one second.
+                if (combotime == 5000)
+                {
+                    dps = combodamage * 1000 / (combopassedtime > 1000 ? combopassedtime : 1000);
+                    if (dps > bestdps)
+                    {
+                        bestdps = dps;
+                    }
+                }
+                combotime -= dt;
+                combopassedtime += dt;
+                if (combotime <= 0)
+                {
+                    combo = 0;
+                    combodamage = 0;
+                    combopassedtime = 0;
+                    dps = 0;
+                }
+            }
+            if (Input.GetKeyDown(KeyCode.R))
+            {
+                secontroller.PlayOneShot(cancelse);
+                firstdamage = 0;
+                combo = 0;
+                combodamage = 0;
+                combopassedtime = 0;
+                combotime = -5000;
+                dps = 0;
+                bestdps = 0;
+            }
+            if (Input.GetKeyDown(KeyCode.Q))
+            {
+                gotomenu();
+            }
+            totaldamagetext.GetComponent<Text>().text = firstdamage.ToString();
+            combotext.GetComponent<Text>().text = combo.ToString();
+            combodamagetext.GetComponent<Text>().text = combodamage.ToString();
+            dpstext.GetComponent<Text>().text = dps.ToString();
+            bestdpstext.GetComponent<Text>().text = bestdps.ToString();
+            combogauge.GetComponent<Image>().fillAmount = combotime > 0 ? combotime / 5000f : 0f;
+        }
+    }
+
+    /// <summary>
+    /// One side's six bars and texts. Slot 0's bar stops at the lower of the value and its lag
+    /// value; the damage or heal bar behind it shows the difference.
+    /// </summary>
+    void sidedisplay(int[] hp, int[] maxhp, int[] mp, int[] maxmp, int effecthp, int effectmp, GameObject[] hpbar, GameObject[] mpbar, GameObject[] hptext, GameObject[] mptext, GameObject[] subbar, GameObject bar, GameObject damagebar, GameObject healbar, GameObject mpusebar, GameObject mphealbar)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            barfill(hpbar[i], i == 0 && effecthp < hp[0] ? effecthp : hp[i], maxhp[i]);
+            barfill(mpbar[i], i == 0 && effectmp < mp[0] ? effectmp : mp[i], maxmp[i]);
+            hptext[i].GetComponent<Text>().text = (hp[i] > 0 ? hp[i] : 0).ToString();
+            mptext[i].GetComponent<Text>().text = (mp[i] > 0 ? mp[i] : 0).ToString();
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            barfill(subbar[i], hp[i + 1], maxhp[i + 1]);
+        }
+        barfill(bar, hp[0], maxhp[0]);
+        barfill(damagebar, effecthp > hp[0] ? effecthp : 0, maxhp[0]);
+        barfill(healbar, hp[0] > effecthp ? hp[0] : 0, maxhp[0]);
+        barfill(mpusebar, effectmp > mp[0] ? effectmp : 0, maxmp[0]);
+        barfill(mphealbar, mp[0] > effectmp ? mp[0] : 0, maxmp[0]);
+    }
+
+    void barfill(GameObject bar, int value, int max)
+    {
+        bar.GetComponent<Image>().fillAmount = max > 0 ? Mathf.Clamp01((float)value / max) : 0f;
+    }
+
+    /// <summary>
+    /// The lag value is held while its delay runs, then follows the value at one full bar per
+    /// second.
+    /// </summary>
+    int lagvalue(int effect, int value, int max, ref int delaytime, int dt)
+    {
+        if (delaytime > 0)
+        {
+            delaytime -= dt * 10;
+            return effect;
+        }
+        int step = max * dt / 1000 + 1;
+        if (value < 0)
+        {
+            value = 0;
+        }
+        if (effect > value)
+        {
+            return effect - step < value ? value : effect - step;
+        }
+        return effect + step > value ? value : effect + step;
+    }
+
+    /// <summary>
+    /// When callskill's banner time runs out, the banner and its boost badge slide back out.
+    /// </summary>
+    void bannerout(ref int triggertime, int i, float x, int dt)
+    {
+        if (triggertime > 0)
+        {
+            triggertime -= dt * 10;
+            if (triggertime <= 0)
+            {
+                skilltriggerobjects[i].transform.DOLocalMoveX(x, 0.5f, false).SetEase(Ease.InExpo);
+                skilltriggerobjects[i].transform.DOScaleY(0f, 0.3f);
+                boosttriggerobjects[i].transform.DOScaleY(0f, 0.3f);
+            }
+        }
+    }
 }
