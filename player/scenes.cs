@@ -213,7 +213,7 @@ public static class scenes
         button("bgm+", () => m.setbgmvolume(true)); button("bgm-", () => m.setbgmvolume(false));
         button("subwindow", m.setsubwindow);
 
-        text("credit", "BOOST MASTERS ONLINE / Unity・Photon PUN 2・DOTween・TextMeshPro・Cinemachine / この端末版ではそれらの代わりの部品で動いています",
+        text("credit", "CREDIT / Unity・Photon PUN 2・DOTween・TextMeshPro・Cinemachine / この端末版ではそれらの代わりの部品で動いています",
             page("creditpage", new string[0], credit));
     }
 

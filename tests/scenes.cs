@@ -193,7 +193,7 @@ public class scenetests
     public void credit()
     {
         using var s = stage.menu(7);
-        Assert.StartsWith("BOOST MASTERS ONLINE", s.text("credit"));
+        Assert.StartsWith("CREDIT / Unity", s.text("credit"));
         int n = s.scr.lines.Count;
         s.key("Down").run(1.2f);
         Assert.Contains("maintitletexts[7]: CREDIT", s.scr.lines.GetRange(n, s.scr.lines.Count - n));
