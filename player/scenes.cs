@@ -275,6 +275,10 @@ public static class scenes
             g.SetActive(false);
         }
 
+        // the guard labels, faded in by guardset/guardboost
+        gm.guardtext = text("guardtext", "GUARD"); gm.boostedguardtext = text("boostedguardtext", "B-GUARD");
+        gm.guardtext.GetComponent<Text>().color = gm.boostedguardtext.GetComponent<Text>().color = new Color(1, 1, 1, 0);
+
         var tut = obj("tutorial");
         var tc = tut.AddComponent<tutorialcontroller>();
         tut.SetActive(false);

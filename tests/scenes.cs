@@ -29,6 +29,7 @@ public class stage : IDisposable
         UnityEngine.Random.InitState(1);
         openingcontroller.fromop = true;
         menucontroller.cpulevel = 1;
+        menucontroller.offline = menucontroller.practice = menucontroller.tutorial = false;
         scenes.register();
         keys = new keys(scr);
         Console.SetError(errors);
