@@ -25,6 +25,8 @@ public static class program
         Engine.prefsfile = Path.Combine(dir, "prefs.txt");
         scenes.register();
         if (!scenes.names.Contains(first)) { Console.Error.WriteLine("unknown scene " + first + "; scenes: " + string.Join(", ", scenes.names)); return 2; }
+        // Debug.Log and script errors go to a log file, as a built Unity player writes its Player.log
+        Console.SetError(new StreamWriter(Path.Combine(dir, "player.log")) { AutoFlush = true });
         var scr = new screen(Console.WriteLine);
         var k = new keys(scr);
         if (Console.IsInputRedirected) new Thread(readpiped) { IsBackground = true }.Start();

@@ -530,7 +530,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     bool screenclockstarted;
     int showncooltime;
     int shownpage = -1;
-    bool[] knockoutshown = new bool[2];
+    int[] knockoutshown = new int[] { -1, -1 };//KOを表示したときのlife
     bool gamesetshown;
     int dps;//コンボ中のdps
 
@@ -656,9 +656,10 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         for (int s = 0; s < 2; s++)
         {
             int killtime = s == 0 ? firstkilltime : secondkilltime;
-            if (killtime > 0 && !knockoutshown[s])
+            int life = s == 0 ? firstlife : secondlife;
+            if (killtime > 0 && knockoutshown[s] != life)
             {
-                knockoutshown[s] = true;
+                knockoutshown[s] = life;
                 secontroller.PlayOneShot(kose);
                 DOVirtual.DelayedCall(0.5f, () => secontroller.PlayOneShot(kose2));
                 knocktexts[s].GetComponent<Text>().text = "KNOCK";
@@ -673,9 +674,9 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 GameObject particle = Instantiate(knockoutparticle);
                 particle.transform.position = new Vector3(s == 0 ? -4.5f : 4.5f, -2.5f, 0f);
             }
-            else if (killtime <= 0 && knockoutshown[s])
+            else if (killtime <= 0 && knockoutshown[s] != -1)
             {
-                knockoutshown[s] = false;
+                knockoutshown[s] = -1;
                 knocktexts[s].GetComponent<Text>().text = "";
                 outtexts[s].GetComponent<Text>().text = "";
                 killedplayertexts[s].GetComponent<Text>().text = "";
