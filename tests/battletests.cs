@@ -68,6 +68,25 @@ public class battletests
         clean(s);
     }
 
+    [Fact]
+    public void practice()
+    {
+        using var s = battle(3);
+        Assert.Equal("ロボかかし", s.text("secondcharatext[0]"));
+        s.key("Up", "Space");                                                    // 三連射
+        till(s, () => s.text("combotext") == "3", 5f).run(0.5f);
+        Assert.True(int.Parse(s.text("combodamagetext")) > 0);
+        Assert.Equal(s.text("combodamagetext"), s.text("totaldamagetext"));
+        Assert.True(int.Parse(s.text("dpstext")) > 0);
+        Assert.True(int.Parse(s.text("bestdpstext")) >= int.Parse(s.text("dpstext")));
+        s.key("R").run(0.5f);
+        foreach (var t in new[] { "totaldamagetext", "combotext", "combodamagetext", "dpstext", "bestdpstext" })
+            Assert.Equal("0", s.text(t));
+        s.key("Q").run(2f);
+        Assert.Equal("menuscene", Engine.scene);
+        clean(s);
+    }
+
     // ---- the rules (practice: the scarecrow never acts)
 
     [Fact]
@@ -265,6 +284,15 @@ public class battletests
         Assert.Equal(1, g.firstcharacter.GetComponent<playernumber>().player);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<playernumber>());    // no opponent, no start
         Assert.True(g.gamestarttime < 0);
+        // the opponent leaves (the stand-in server brings none): a win, and the result's LP steps
+        g.OnPlayerLeftRoom(PhotonNetwork.LocalPlayer);
+        till(s, () => Engine.scene == "resultscene", 8f).run(14f);
+        Assert.True(s.scr.has("youwintext: YOU WIN"));
+        Assert.True(s.scr.has("lpchangetext: WIN+100"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PLAYEDLEAGUEMATCH", 0));
+        Assert.Equal(1, PlayerPrefs.GetInt("LEAGUEWIN", 0));
+        Assert.True(PlayerPrefs.GetInt("LEAGUEPOINT", 0) > 0);
+        Assert.Equal(s.text("lpvaluetext"), PlayerPrefs.GetInt("LEAGUEPOINT", 0).ToString("D5"));
         clean(s);
     }
 
