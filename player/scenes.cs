@@ -85,7 +85,7 @@ public static class scenes
         oc.secontroller = se(); oc.bgmcontroller = bgm();
         oc.ymacpresents = blank("ymacpresents");
         oc.ymacpresents.AddComponent<Image>().color = new Color(1, 1, 1, 0);
-        shown(tmp("ymacpresents", "YMAC PRESENTS", 0, oc.ymacpresents)).source = oc.ymacpresents.GetComponent<Image>();
+        shown(tmp("ymacpresents", "PRESENTS", 0, oc.ymacpresents)).source = oc.ymacpresents.GetComponent<Image>();
         oc.boost = tmp("boost", "BOOST", 0);
         oc.masters = tmp("masters", "MASTERS", 0);
         oc.online = tmp("online", "ONLINE", 0);
