@@ -158,11 +158,6 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     }
 
     [PunRPC] public void boostreset(int place, int atk1mpw2def3){
-        // A skill's end (1 atk, 2 mpw) clears the boost in use. 3 is sent for the side that was hit,
-        // whose own skill keeps its boost.
-        if(atk1mpw2def3 == 3){
-            return;
-        }
         if(place == 1){
             firstboostactive = 0;
         }else{

@@ -15,18 +15,13 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal float duration;
         internal double elapsed;                 // raw time since the tween started
-        internal Ease ease = Ease.OutQuad;
-        internal TweenCallback oncomplete;
         internal UnityEngine.Object target;      // the component a shortcut works on; null for To/DelayedCall
-        internal bool active = true, started, completed;
         internal Sequence owner;                 // set when nested in a sequence (the sequence drives it)
 
         internal abstract void startup();
         internal abstract void render(double pos, bool callbacks);
 
-        internal bool targetgone => !ReferenceEquals(target, null) && target == null;
 
         // Moves the tween to raw time t: applies the value there; at the end fires OnComplete once.
         internal void moveto(double t, bool callbacks)
@@ -42,7 +37,6 @@ namespace DG.Tweening
             oncomplete?.Invoke();
         }
 
-        internal virtual void kill() { active = false; }
 
         internal static float eval(Ease e, float p)
         {
@@ -82,7 +76,6 @@ namespace DG.Tweening
         readonly List<Entry> items = new List<Entry>();
         double last = -1;               // eased position reached so far
 
-        internal Sequence() { ease = Ease.Linear; }
 
         internal void add(float at, Tween t, TweenCallback cb)
         {
@@ -99,7 +92,6 @@ namespace DG.Tweening
             if (end > duration) duration = end;
         }
 
-        internal float end => duration;
 
         internal override void startup() { }
 
@@ -131,7 +123,6 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        internal static readonly List<Tween> running = new List<Tween>();
         internal static Random random = new Random(0);  // shake offsets and scramble letters
 
         static DOTween()
@@ -140,7 +131,6 @@ namespace DG.Tweening
             Stubs.Engine.onreset += clear;
         }
 
-        internal static T add<T>(T t) where T : Tween { running.Add(t); return t; }
 
         // One frame: every tween that was running when the step began advances by Engine.step.
         static void tick()
@@ -203,7 +193,6 @@ namespace DG.Tweening
             });
         }
 
-        public static Sequence Sequence() { return add(new Sequence()); }
     }
 
     public static class DOVirtual
@@ -236,7 +225,6 @@ namespace DG.Tweening
             t.kill();
         }
 
-        public static void Complete(this Tween t) { t.Complete(false); }
 
         // Jumps to the end value. A sequence's own InsertCallback/AppendCallback callbacks fire only withCallbacks.
         public static void Complete(this Tween t, bool withCallbacks)

@@ -8,14 +8,6 @@ namespace Photon.Chat
     // Settings a chat client connects with (filled from PUN's AppSettings by GetChatSettings).
     public class ChatAppSettings
     {
-        public string AppIdChat;
-        public string AppVersion;
-        public string FixedRegion;
-        public string Server;
-        public ushort Port;
-        public ConnectionProtocol Protocol;
-        public bool EnableProtocolFallback;
-        public DebugLevel NetworkLogging;
     }
 }
 
@@ -25,8 +17,6 @@ namespace Photon.Chat.Demo
     // messages and the view shows the selected channel's name.
     public class ChatGui : MonoBehaviour
     {
-        public Text CurrentChannelText;
-        public string selectedChannelName;
 
         public void ShowChannel(string channelName)
         {

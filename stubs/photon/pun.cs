@@ -24,23 +24,14 @@ namespace Photon.Pun
     {
         readonly List<object> data;
         int next;
-        public PhotonStream(bool write, object[] incoming) { IsWriting = write; data = new List<object>(incoming ?? new object[0]); }
-        public bool IsWriting { get; private set; }
-        public void SendNext(object obj) { if (IsWriting) data.Add(obj); else PhotonNetwork.error("PhotonStream.SendNext() on a reading stream."); }
-        public object ReceiveNext() { if (IsWriting) { PhotonNetwork.error("PhotonStream.ReceiveNext() on a writing stream."); return null; } return next < data.Count ? data[next++] : null; }
     }
 
     public struct PhotonMessageInfo
     {
-        public readonly Player Sender;
-        public readonly int SentServerTimestamp;
-        public readonly PhotonView photonView;
-        public PhotonMessageInfo(Player sender, int timestamp, PhotonView view) { Sender = sender; SentServerTimestamp = timestamp; photonView = view; }
     }
 
     public class ServerSettings
     {
-        public AppSettings AppSettings;
 
         // PhotonServerSettings.txt beside the program: key=value lines; missing file or keys keep the defaults.
         internal static ServerSettings load()
@@ -72,24 +63,17 @@ namespace Photon.Pun
 
     public class MonoBehaviourPun : MonoBehaviour
     {
-        public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
     }
 
     // PUN's callback targets: every active one in the scene gets each callback.
     public class MonoBehaviourPunCallbacks : MonoBehaviourPun
     {
-        public virtual void OnConnectedToMaster() { }
-        public virtual void OnJoinedRoom() { }
-        public virtual void OnJoinRandomFailed(short returnCode, string message) { }
-        public virtual void OnPlayerLeftRoom(Player otherPlayer) { }
     }
 
     public class PhotonView : MonoBehaviour
     {
         internal int owneractor;   // 0: a scene object, controlled by the room's master client
 
-        public int OwnerActorNr { get { return owneractor; } }
-        public bool IsMine { get { return PhotonNetwork.OfflineMode || (owneractor == 0 ? PhotonNetwork.IsMasterClient : owneractor == PhotonNetwork.LocalPlayer.ActorNumber); } }
         public Player Owner
         {
             get
@@ -177,7 +161,6 @@ namespace Photon.Pun
         static int gen;                                        // bumped on disconnect/reset: stale "later" callbacks are dropped
         static readonly List<Room> serverrooms = new List<Room>();   // the stand-in server's rooms (a room goes when its last player leaves)
         static readonly List<GameObject> spawned = new List<GameObject>();
-        internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static ServerSettings settings;
         static Player local = new Player(-1, "");
 
@@ -196,7 +179,6 @@ namespace Photon.Pun
             local = new Player(-1, "");
         }
 
-        internal static void error(string message) { UnityEngine.Debug.LogError("[PUN] " + message); }
 
         internal static void later(Action a)
         {
@@ -210,14 +192,6 @@ namespace Photon.Pun
                 if (c != null && c.enabled) a(c);   // PUN targets enabled components only
         }
 
-        public static ServerSettings PhotonServerSettings { get { return settings ?? (settings = ServerSettings.load()); } }
-        public static string NickName { get { return local.NickName; } set { local.NickName = value; } }
-        public static Player LocalPlayer { get { return local; } }
-        public static Room CurrentRoom { get { return room; } }
-        public static bool InRoom { get { return now == state.inroom; } }
-        public static bool IsMasterClient { get { return offline || (room != null && room.MasterClientId == local.ActorNumber); } }
-        public static int ServerTimestamp { get { return (int)(Stubs.Engine.time * 1000); } }
-        public static Player[] PlayerList { get { return room == null ? new Player[0] : room.Players.Values.OrderBy(p => p.ActorNumber).ToArray(); } }
 
         public static bool OfflineMode
         {
