@@ -10,6 +10,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        internal static float lerp(float a, float b, float p) { return p >= 1f ? b : a + (b - a) * p; }
         static float snap(float v, bool s) { return s ? (float)Math.Round(v) : v; }
         static Vector3 lerp(Vector3 a, Vector3 b, float p, bool s = false)
         {
@@ -42,6 +43,12 @@ namespace DG.Tweening
             });
         }
 
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) { return move(target, false, -1, endValue, duration, snapping); }
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) { return move(target, false, 0, new Vector3(endValue, 0f, 0f), duration, snapping); }
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) { return move(target, false, 1, new Vector3(0f, endValue, 0f), duration, snapping); }
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) { return move(target, true, -1, endValue, duration, snapping); }
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) { return move(target, true, 0, new Vector3(endValue, 0f, 0f), duration, snapping); }
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) { return move(target, true, 1, new Vector3(0f, endValue, 0f), duration, snapping); }
 
         // ---- Transform: rotate. Fast takes the shortest way per axis; FastBeyond360 turns the whole difference (-1080 = three turns).
         static float shortest(float d) { d %= 360f; if (d > 180f) d -= 360f; else if (d <= -180f) d += 360f; return d; }
@@ -61,6 +68,8 @@ namespace DG.Tweening
             });
         }
 
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) { return rotate(target, false, endValue, duration, mode); }
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) { return rotate(target, true, endValue, duration, mode); }
 
         // ---- Transform: scale
         static Tweener scale(Transform t, int axis, Vector3 end, float duration)
@@ -75,6 +84,9 @@ namespace DG.Tweening
             });
         }
 
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) { return scale(target, -1, endValue, duration); }
+        public static Tweener DOScaleX(this Transform target, float endValue, float duration) { return scale(target, 0, new Vector3(endValue, 0f, 0f), duration); }
+        public static Tweener DOScaleY(this Transform target, float endValue, float duration) { return scale(target, 1, new Vector3(0f, endValue, 0f), duration); }
 
         // ---- Transform: jump. x/z go straight to the end, y follows numJumps arcs of height jumpPower above the straight line.
         static Sequence jump(Transform t, bool local, Vector3 end, float power, int jumps, float duration, bool snapping)
@@ -100,6 +112,8 @@ namespace DG.Tweening
             return s;
         }
 
+        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) { return jump(target, false, endValue, jumpPower, numJumps, duration, snapping); }
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) { return jump(target, true, endValue, jumpPower, numJumps, duration, snapping); }
 
         // ---- Transform: shake. vibrato*duration random offsets in the xy plane, each turned about 180 +/- randomness
         // degrees from the last, shrinking to nothing when fadeOut; the last point is the start position.
@@ -132,6 +146,8 @@ namespace DG.Tweening
         }
 
         // ---- Component: tweens recorded with this target
+        public static int DOKill(this Component target, bool complete = false) { return DOTween.bytarget(target, complete, true); }
+        public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.bytarget(target, true, false, withCallbacks); }
 
         // ---- Audio, Sprite, UI and TextMeshPro modules
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
@@ -146,14 +162,11 @@ namespace DG.Tweening
             return make(target, duration, () => a = get().a, p => { Color c = get(); put(new Color(c.r, c.g, c.b, lerp(a, end, p))); });
         }
 
+        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) { return fade(target, () => target.color, c => target.color = c, endValue, duration); }
+        // Image, Text and TextMeshPro's texts are all Graphics.
+        public static Tweener DOFade(this Graphic target, float endValue, float duration) { return fade(target, () => target.color, c => target.color = c, endValue, duration); }
 
-        public static Tweener DOColor(this Image target, Color endValue, float duration)
-        {
-            Color a = default;
-            return make(target, duration, () => a = target.color, p => target.color = lerp(a, endValue, p));
-        }
-
-        public static Tweener DOColor(this Text target, Color endValue, float duration)
+        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
             Color a = default;
             return make(target, duration, () => a = target.color, p => target.color = lerp(a, endValue, p));

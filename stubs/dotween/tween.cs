@@ -9,19 +9,24 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     // OutQuad is DOTween's default ease for tweeners; sequences default to Linear.
-    public enum Ease { Unset, Linear, InSine, OutQuad, InCubic, OutCubic, InExpo, OutExpo }
+    public enum Ease { Linear, InSine, OutQuad, InCubic, OutCubic, InExpo, OutExpo }
     public enum RotateMode { Fast, FastBeyond360 }
     public enum ScrambleMode { None, All }
 
     public abstract class Tween
     {
+        internal float duration;
         internal double elapsed;                 // raw time since the tween started
+        internal Ease ease = Ease.OutQuad;
+        internal TweenCallback oncomplete;
         internal UnityEngine.Object target;      // the component a shortcut works on; null for To/DelayedCall
+        internal bool active = true, started, completed;
         internal Sequence owner;                 // set when nested in a sequence (the sequence drives it)
 
         internal abstract void startup();
         internal abstract void render(double pos, bool callbacks);
 
+        internal bool targetgone => !ReferenceEquals(target, null) && target == null;
 
         // Moves the tween to raw time t: applies the value there; at the end fires OnComplete once.
         internal void moveto(double t, bool callbacks)
@@ -37,6 +42,7 @@ namespace DG.Tweening
             oncomplete?.Invoke();
         }
 
+        internal virtual void kill() { active = false; }
 
         internal static float eval(Ease e, float p)
         {
@@ -76,6 +82,7 @@ namespace DG.Tweening
         readonly List<Entry> items = new List<Entry>();
         double last = -1;               // eased position reached so far
 
+        internal Sequence() { ease = Ease.Linear; }
 
         internal void add(float at, Tween t, TweenCallback cb)
         {
@@ -92,6 +99,7 @@ namespace DG.Tweening
             if (end > duration) duration = end;
         }
 
+        internal float end => duration;
 
         internal override void startup() { }
 
@@ -123,6 +131,7 @@ namespace DG.Tweening
 
     public static class DOTween
     {
+        internal static readonly List<Tween> running = new List<Tween>();
         internal static Random random = new Random(0);  // shake offsets and scramble letters
 
         static DOTween()
@@ -131,6 +140,7 @@ namespace DG.Tweening
             Stubs.Engine.onreset += clear;
         }
 
+        internal static T add<T>(T t) where T : Tween { running.Add(t); return t; }
 
         // One frame: every tween that was running when the step began advances by Engine.step.
         static void tick()
@@ -193,6 +203,7 @@ namespace DG.Tweening
             });
         }
 
+        public static Sequence Sequence() { return add(new Sequence()); }
     }
 
     public static class DOVirtual
@@ -207,7 +218,7 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            if (t != null) t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
+            if (t != null) t.ease = ease;
             return t;
         }
 
@@ -225,6 +236,7 @@ namespace DG.Tweening
             t.kill();
         }
 
+        public static void Complete(this Tween t) { t.Complete(false); }
 
         // Jumps to the end value. A sequence's own InsertCallback/AppendCallback callbacks fire only withCallbacks.
         public static void Complete(this Tween t, bool withCallbacks)

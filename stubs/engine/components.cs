@@ -10,56 +10,69 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public float volume { get; set; } = 1f;
+        public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
         public AudioClip lastoneshot; // stand-in: the clip of the last PlayOneShot (null after Stop)
-        public int oneshots;          // stand-in: PlayOneShot calls so far
+        public void PlayOneShot(AudioClip clip) { lastoneshot = clip; }
+        public void Play() { isPlaying = clip != null; }
+        public void Stop() { isPlaying = false; lastoneshot = null; }
     }
 
     public class Animator : Behaviour
     {
-        public string lasttrigger; // stand-in: the last trigger set
+        public readonly List<string> triggers = new List<string>(); // stand-in: the triggers set so far
+        public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     public class Renderer : Component { }
 
     public class SpriteRenderer : Renderer
     {
+        public Color color { get; set; } = new Color(1, 1, 1, 1);
+        public Sprite sprite { get; set; }
     }
 
     public class ParticleSystem : Component
     {
+        internal Color startcolor = new Color(1, 1, 1, 1);
+        public MainModule main => new MainModule(this);
         public struct MainModule
         {
             readonly ParticleSystem ps;
+            internal MainModule(ParticleSystem ps) { this.ps = ps; }
+            public MinMaxGradient startColor { get => ps.startcolor; set => ps.startcolor = value.color; }
         }
         public struct MinMaxGradient
         {
+            public Color color;
+            public MinMaxGradient(Color color) { this.color = color; }
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
         }
     }
 
     public class Canvas : Behaviour
     {
+        public int sortingOrder { get; set; }
     }
 
     public class Collider2D : Behaviour { } // a box of the transform's world scale at its world position
 
     public class Camera : Behaviour
     {
+        public float orthographicSize = 5f;
+        public float aspect = 16f / 9f;
         public static Camera main
         {
             get
             {
                 Camera first = null;
-                foreach (var g in Engine.live())
-                {
-                    if (!g.activeInHierarchy) continue;
-                    foreach (var c in g.comps)
-                        if (c is Camera cam && !c.destroyed && cam.enabled)
-                        {
-                            if (g.name == "Main Camera") return cam;
-                            if (first == null) first = cam;
-                        }
-                }
+                foreach (var cam in FindObjectsOfType<Camera>())
+                    if (cam.enabled)
+                    {
+                        if (cam.name == "Main Camera") return cam;
+                        if (first == null) first = cam;
+                    }
                 return first;
             }
         }

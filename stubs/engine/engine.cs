@@ -11,7 +11,19 @@ namespace Stubs
 {
     public static class Engine
     {
+        public const float step = 1f / 60f;
+        public const float screenwidth = 1920f, screenheight = 1080f;
+        public static float time;
+        public static int frame;
+        public static string scene;
+        public static string prefsfile;
+        public static Vector3 mouse;
+        public static event Action onreset;
+        public static event Action tweenstep;
 
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static bool building, running;
+        internal static string pendingscene;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<GameObject> prefabs = new List<GameObject>();
         static List<Action> laters = new List<Action>();
@@ -28,7 +40,14 @@ namespace Stubs
             for (int i = 0; i < objects.Count; i++) { var g = objects[i]; if (g.inscene) yield return g; }
         }
 
+        public static void later(Action a) => laters.Add(a);
+        public static void registerscene(string name, Action build) => scenes[name] = build;
+        public static void press(KeyCode k) => presses.Add(k);
+        public static void type(string s) => typed += s;
+        public static void click() => clicked = true;
+        public static GameObject prefab(string name) { var g = new GameObject(name, true); prefabs.Add(g); return g; }
         // marks an object as a blank placeholder: GetComponent<T>() of an engine type adds T when missing
+        public static GameObject placeholder(GameObject g) { g.placeholder = true; return g; }
 
         public static void reset()
         {
@@ -206,6 +225,7 @@ namespace Stubs
             foreach (var g in gone) if (!g.destroyed) sendall(g, "OnBecameInvisible");
         }
 
+        internal static void destroy(Object o) { if (!doomed.Contains(o)) doomed.Add(o); }
 
         static void kill(Object o)
         {

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
+        Backspace, Return, Space,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow, DownArrow, RightArrow, LeftArrow,
@@ -18,6 +18,15 @@ namespace UnityEngine
 
     public static class Input
     {
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        internal static readonly Dictionary<KeyCode, float> helduntil = new Dictionary<KeyCode, float>();
+        internal static bool mousedown;
+        public static string inputString { get; internal set; } = "";
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKey(KeyCode key) => down.Contains(key) || (helduntil.TryGetValue(key, out var t) && Engine.time < t - 1e-4f);
+        public static bool GetMouseButtonDown(int button) => button == 0 && mousedown;
+        public static Vector3 mousePosition => Engine.mouse;
+        internal static void clear() { down.Clear(); helduntil.Clear(); mousedown = false; inputString = ""; }
     }
 
     public static class PlayerPrefs
@@ -25,6 +34,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> data = new Dictionary<string, object>();
         static string loaded;
         static bool isloaded;
+        internal static void forget() { isloaded = false; }
 
         static string esc(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
         static string unesc(string s)
@@ -73,5 +83,11 @@ namespace UnityEngine
         }
         static T get<T>(string key, T def) { load(); return data.TryGetValue(key, out var v) && v is T t ? t : def; }
 
+        public static int GetInt(string key, int defaultValue) => get(key, defaultValue);
+        public static float GetFloat(string key, float defaultValue) => get(key, defaultValue);
+        public static string GetString(string key, string defaultValue) => get(key, defaultValue);
+        public static void SetInt(string key, int value) => set(key, value);
+        public static void SetFloat(string key, float value) => set(key, value);
+        public static void SetString(string key, string value) => set(key, value ?? "");
     }
 }

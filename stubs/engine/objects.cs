@@ -10,7 +10,11 @@ namespace UnityEngine
     public class Object
     {
         static int ids;
+        internal readonly int id = ++ids;
+        internal bool destroyed;
         string _name = "";
+        public virtual string name { get => _name; set => _name = value; }
+        internal virtual bool dead => destroyed;
         public override string ToString() => name;
 
         static bool alive(Object o) => !ReferenceEquals(o, null) && !o.dead;
@@ -26,6 +30,9 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object u ? this == u : (o == null && !alive(this));
         public override int GetHashCode() => id;
 
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.instantiate(original);
+        public static void Destroy(Object obj) { if (!ReferenceEquals(obj, null)) Engine.destroy(obj); }
+        public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var r = new List<T>();
@@ -41,8 +48,12 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
+        internal readonly List<Component> comps = new List<Component>();
+        internal bool active = true, isprefab, placeholder;
         internal bool? seen; // last visibility (OnBecameInvisible)
+        public Transform transform { get; }
 
+        public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool prefab)
         {
             this.name = name; isprefab = prefab;
@@ -52,6 +63,11 @@ namespace UnityEngine
             if (!prefab) Engine.objects.Add(this);
         }
 
+        public GameObject gameObject => this;
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && !destroyed && (transform.parentt == null || transform.parentt.gameObject.activeInHierarchy);
+        internal GameObject root { get { var t = transform; while (t.parentt != null) t = t.parentt; return t.gameObject; } }
+        internal bool inscene => !destroyed && !root.isprefab;
 
         public void SetActive(bool value)
         {
@@ -60,6 +76,7 @@ namespace UnityEngine
             if (value && !Engine.building && inscene && activeInHierarchy) Engine.awaketree(this);
         }
 
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
             if (typeof(Transform).IsAssignableFrom(t)) return transform;
@@ -77,6 +94,9 @@ namespace UnityEngine
                 return AddComponent(t);
             return null;
         }
+        public T GetComponent<T>() { var c = find(typeof(T)); return c == null ? default : (T)(object)c; }
+        public Component GetComponent(Type t) => find(t);
+        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>()
         {
             var r = new List<T>();
@@ -88,13 +108,6 @@ namespace UnityEngine
             var c = inchildren(typeof(T), true);
             if (c == null && placeholder) c = find(typeof(T));
             return c == null ? default : (T)(object)c;
-        }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var r = new List<T>();
-            void walk(GameObject g) { if (!includeInactive && !g.activeInHierarchy) return; r.AddRange(g.GetComponents<T>()); foreach (var k in g.transform.kids) walk(k.gameObject); }
-            walk(this);
-            return r.ToArray();
         }
         Component inchildren(Type t, bool self)
         {
@@ -114,25 +127,39 @@ namespace UnityEngine
     public class Component : Object
     {
         GameObject go;
+        internal void attach(GameObject g) { go = g; }
+        public GameObject gameObject => go;
+        public Transform transform => go?.transform;
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
         internal override bool dead => destroyed || go == null || go.destroyed;
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
     }
 
     public class Behaviour : Component
     {
+        public bool enabled { get; set; } = true;
     }
 
     // Message methods (Awake, Start, Update, OnTriggerEnter2D, OnBecameInvisible) are found by name; none is declared here.
     public class MonoBehaviour : Behaviour
     {
+        internal bool awoken, started;
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component
     {
+        internal Transform parentt;
+        internal readonly List<Transform> kids = new List<Transform>();
+        internal Vector3 lpos, leuler, lscale = new Vector3(1, 1, 1);
 
+        public int childCount => kids.Count;
+        public Transform GetChild(int i) => kids[i];
+        public Transform root => parentt == null ? this : parentt.root;
 
+        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentt)) return;
@@ -154,25 +181,30 @@ namespace UnityEngine
             double r = deg * Math.PI / 180.0, c = Math.Cos(r), s = Math.Sin(r);
             return new Vector3((float)(v.x * c - v.y * s), (float)(v.x * s + v.y * c), v.z);
         }
+        internal Vector3 weuler => parentt == null ? leuler : parentt.weuler + leuler;
 
+        public Vector3 localPosition { get => lpos; set => lpos = value; }
         public Vector3 position
         {
             get => parentt == null ? lpos : parentt.position + rotz(mul(parentt.lossyScale, lpos), parentt.weuler.z);
             set => lpos = parentt == null ? value : div(rotz(value - parentt.position, -parentt.weuler.z), parentt.lossyScale);
         }
+        public Vector3 localScale { get => lscale; set => lscale = value; }
+        public Vector3 lossyScale => parentt == null ? lscale : mul(parentt.lossyScale, lscale);
+        public Vector3 localEulerAngles { get => norm(leuler); set => leuler = value; }
         public Vector3 eulerAngles
         {
             get => norm(weuler);
             set => leuler = parentt == null ? value : value - parentt.weuler;
         }
 
-        public void Translate(Vector3 translation, Space space)
-        {
-            position = position + (space == Space.Self ? rotz(translation, weuler.z) : translation);
-        }
+        public void Translate(Vector3 translation) => position = position + rotz(translation, weuler.z);
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Rotate(Vector3 eulers) => leuler = leuler + eulers;
     }
 
     public class RectTransform : Transform
     {
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
     }
 }

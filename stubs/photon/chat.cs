@@ -8,6 +8,14 @@ namespace Photon.Chat
     // Settings a chat client connects with (filled from PUN's AppSettings by GetChatSettings).
     public class ChatAppSettings
     {
+        public string AppIdChat;
+        public string AppVersion;
+        public string FixedRegion;
+        public string Server;
+        public ushort Port;
+        public ConnectionProtocol Protocol;
+        public bool EnableProtocolFallback;
+        public DebugLevel NetworkLogging;
     }
 }
 
@@ -17,11 +25,11 @@ namespace Photon.Chat.Demo
     // messages and the view shows the selected channel's name.
     public class ChatGui : MonoBehaviour
     {
+        public Text CurrentChannelText;
 
         public void ShowChannel(string channelName)
         {
             if (string.IsNullOrEmpty(channelName)) return;
-            selectedChannelName = channelName;
             if (CurrentChannelText != null) CurrentChannelText.text = channelName;
         }
     }

@@ -4,5 +4,6 @@ namespace Stubs
     // The player's scene setup registers each prefab under the name src passes to PhotonNetwork.Instantiate.
     public static class Network
     {
+        public static void registerprefab(string name, UnityEngine.GameObject prefab) { Photon.Pun.PhotonNetwork.prefabs[name] = prefab; }
     }
 }

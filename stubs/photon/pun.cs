@@ -24,14 +24,17 @@ namespace Photon.Pun
     {
         readonly List<object> data;
         int next;
+        public PhotonStream(bool write, object[] incoming) { IsWriting = write; data = new List<object>(incoming ?? new object[0]); }
+        public bool IsWriting { get; private set; }
+        public void SendNext(object obj) { if (IsWriting) data.Add(obj); else PhotonNetwork.error("PhotonStream.SendNext() on a reading stream."); }
+        public object ReceiveNext() { if (IsWriting) { PhotonNetwork.error("PhotonStream.ReceiveNext() on a writing stream."); return null; } return next < data.Count ? data[next++] : null; }
     }
 
-    public struct PhotonMessageInfo
-    {
-    }
+    public struct PhotonMessageInfo { }
 
     public class ServerSettings
     {
+        public AppSettings AppSettings;
 
         // PhotonServerSettings.txt beside the program: key=value lines; missing file or keys keep the defaults.
         internal static ServerSettings load()
@@ -63,17 +66,24 @@ namespace Photon.Pun
 
     public class MonoBehaviourPun : MonoBehaviour
     {
+        public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
     }
 
     // PUN's callback targets: every active one in the scene gets each callback.
     public class MonoBehaviourPunCallbacks : MonoBehaviourPun
     {
+        public virtual void OnConnectedToMaster() { }
+        public virtual void OnJoinedRoom() { }
+        public virtual void OnJoinRandomFailed(short returnCode, string message) { }
+        public virtual void OnPlayerLeftRoom(Player otherPlayer) { }
     }
 
     public class PhotonView : MonoBehaviour
     {
         internal int owneractor;   // 0: a scene object, controlled by the room's master client
 
+        public int OwnerActorNr { get { return owneractor; } }
+        public bool IsMine { get { return PhotonNetwork.OfflineMode || (owneractor == 0 ? PhotonNetwork.IsMasterClient : owneractor == PhotonNetwork.LocalPlayer.ActorNumber); } }
         public Player Owner
         {
             get
@@ -99,55 +109,45 @@ namespace Photon.Pun
             if (target == RpcTarget.AllViaServer && !PhotonNetwork.OfflineMode)
             {
                 object[] sent = args.Select(a => a is Array x ? x.Clone() : a).ToArray();   // serialized: the receiver gets copies
-                Player sender = PhotonNetwork.LocalPlayer;
-                int stamp = PhotonNetwork.ServerTimestamp;
-                PhotonNetwork.later(() => { if (this != null && PhotonNetwork.InRoom) execute(methodName, sent, sender, stamp); });
+                PhotonNetwork.later(() => { if (this != null && PhotonNetwork.InRoom) execute(methodName, sent); });
             }
-            else execute(methodName, args, PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp);
+            else execute(methodName, args);
         }
 
         // Runs the [PunRPC] method of that name (any access) on each MonoBehaviour of this GameObject.
-        void execute(string name, object[] args, Player sender, int stamp)
+        void execute(string name, object[] args)
         {
             bool named = false, ran = false;
             foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
             {
                 if (mb == null) continue;
                 MethodInfo hit = null;
-                object[] call = null;
                 for (Type t = mb.GetType(); t != null && hit == null && t != typeof(MonoBehaviour); t = t.BaseType)
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (m.Name != name || !m.IsDefined(typeof(PunRPC), true)) continue;
                         named = true;
-                        call = fit(m.GetParameters(), args, new PhotonMessageInfo(sender, stamp, this));
-                        if (call != null) { hit = m; break; }
+                        if (fits(m.GetParameters(), args)) { hit = m; break; }
                     }
                 if (hit == null) continue;
                 ran = true;
-                try { hit.Invoke(mb, call); }
+                try { hit.Invoke(mb, args); }
                 catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }
             if (!named) PhotonNetwork.error("RPC method \"" + name + "\" not found on object \"" + gameObject.name + "\": no [PunRPC] method of that name on its MonoBehaviours.");
             else if (!ran) PhotonNetwork.error("RPC method \"" + name + "\" on \"" + gameObject.name + "\" has no overload that takes (" + string.Join(", ", args.Select(a => a == null ? "null" : a.GetType().Name)) + ").");
         }
 
-        // The arguments as sent, plus PhotonMessageInfo when the method takes it last; null when they don't match.
-        static object[] fit(ParameterInfo[] ps, object[] args, PhotonMessageInfo info)
+        // Whether the arguments as sent match the method's parameters (the game's RPCs take no PhotonMessageInfo).
+        static bool fits(ParameterInfo[] ps, object[] args)
         {
-            int n = ps.Length;
-            bool withinfo = n > 0 && ps[n - 1].ParameterType == typeof(PhotonMessageInfo);
-            if (withinfo) n--;
-            if (args.Length != n) return null;
-            for (int i = 0; i < n; i++)
+            if (args.Length != ps.Length) return false;
+            for (int i = 0; i < ps.Length; i++)
             {
                 Type pt = ps[i].ParameterType;
-                if (args[i] == null ? pt.IsValueType : !pt.IsInstanceOfType(args[i])) return null;
+                if (args[i] == null ? pt.IsValueType : !pt.IsInstanceOfType(args[i])) return false;
             }
-            object[] call = new object[ps.Length];
-            Array.Copy(args, call, n);
-            if (withinfo) call[n] = info;
-            return call;
+            return true;
         }
     }
 
@@ -161,6 +161,7 @@ namespace Photon.Pun
         static int gen;                                        // bumped on disconnect/reset: stale "later" callbacks are dropped
         static readonly List<Room> serverrooms = new List<Room>();   // the stand-in server's rooms (a room goes when its last player leaves)
         static readonly List<GameObject> spawned = new List<GameObject>();
+        internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static ServerSettings settings;
         static Player local = new Player(-1, "");
 
@@ -179,6 +180,7 @@ namespace Photon.Pun
             local = new Player(-1, "");
         }
 
+        internal static void error(string message) { UnityEngine.Debug.LogError("[PUN] " + message); }
 
         internal static void later(Action a)
         {
@@ -192,6 +194,14 @@ namespace Photon.Pun
                 if (c != null && c.enabled) a(c);   // PUN targets enabled components only
         }
 
+        public static ServerSettings PhotonServerSettings { get { return settings ?? (settings = ServerSettings.load()); } }
+        public static string NickName { get { return local.NickName; } set { local.NickName = value; } }
+        public static Player LocalPlayer { get { return local; } }
+        public static Room CurrentRoom { get { return room; } }
+        public static bool InRoom { get { return now == state.inroom; } }
+        public static bool IsMasterClient { get { return offline || (room != null && room.MasterClientId == local.ActorNumber); } }
+        public static int ServerTimestamp { get { return (int)(Stubs.Engine.time * 1000); } }
+        public static Player[] PlayerList { get { return room == null ? new Player[0] : room.Players.Values.OrderBy(p => p.ActorNumber).ToArray(); } }
 
         public static bool OfflineMode
         {
