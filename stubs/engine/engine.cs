@@ -72,12 +72,6 @@ namespace Stubs
             awakeall();
         }
 
-        public static void run(float seconds)
-        {
-            int n = (int)Math.Round(seconds / step);
-            for (int i = 0; i < n; i++) runframe();
-        }
-
         public static void runframe()
         {
             running = true;
