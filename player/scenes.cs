@@ -275,6 +275,10 @@ public static class scenes
             g.SetActive(false);
         }
 
+        // the matching frame's waiting texts; statusload of the second side overwrites them once a match forms
+        gm.matchingtext = tmp("matchingtext", "SEARCHING FOR AN ENEMY");
+        gm.searchingforenemytext = tmp("searchingforenemytext", "対戦相手を探しています");
+
         // the guard labels, faded in by guardset/guardboost
         gm.guardtext = text("guardtext", "GUARD"); gm.boostedguardtext = text("boostedguardtext", "B-GUARD");
         gm.guardtext.GetComponent<Text>().color = gm.boostedguardtext.GetComponent<Text>().color = new Color(1, 1, 1, 0);

@@ -284,6 +284,8 @@ public class battletests
         Assert.Equal(1, g.firstcharacter.GetComponent<playernumber>().player);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<playernumber>());    // no opponent, no start
         Assert.True(g.gamestarttime < 0);
+        Assert.Equal("SEARCHING FOR AN ENEMY", s.text("matchingtext"));
+        Assert.Equal("対戦相手を探しています", s.text("searchingforenemytext"));
         // the opponent leaves (the stand-in server brings none): a win, and the result's LP steps
         g.OnPlayerLeftRoom(PhotonNetwork.LocalPlayer);
         till(s, () => Engine.scene == "resultscene", 8f).run(14f);
