@@ -106,7 +106,7 @@ public class castleshieldercontroller : MonoBehaviourPunCallbacks
             }
             else if (manager.triggernum1 == 5 && manager.firstmp[0] >= 70)
             {
-                secontroller.PlayOneShot(jumpreadyse);
+                secontroller.PlayOneShot(minoshiroreadyse);
                 animator.SetTrigger("minoshirotrigger");
                 actcode = 19;
                 coolset(1, 6500);
@@ -114,7 +114,7 @@ public class castleshieldercontroller : MonoBehaviourPunCallbacks
             }
             else if (manager.triggernum1 == 6 && manager.firstmp[0] >= 100)
             {
-                secontroller.PlayOneShot(minoshiroreadyse);
+                secontroller.PlayOneShot(jumpreadyse);
                 animator.SetTrigger("toujunntrigger");
                 actcode = 25;
                 coolset(1, 9000);
@@ -347,7 +347,7 @@ public class castleshieldercontroller : MonoBehaviourPunCallbacks
             {
                 secontroller.PlayOneShot(throwse);
                 actcode++;
-                manager.statuscall(new Vector3(-5.5f, -5.0f, 0), 2, -80, 3, 3500, "投盾", 0);
+                manager.statuscall(new Vector3(5.5f, -5.0f, 0), 2, -80, 3, 3500, "投盾", 0);
             }
 
             if (actcode == 26 && actualtime > 5416)

@@ -39,7 +39,7 @@ public class changespherecontroller : MonoBehaviour
             for (int i = 0; i < 4; i++)
             {
                 children[i].transform.DOScale(new Vector3(0, 0, 1), 1).SetEase(Ease.InCubic);
-                children[i].transform.DOLocalRotate(new Vector3(0, 0, 360), 1, RotateMode.FastBeyond360).SetEase(Ease.InCubic);
+                children[i].transform.DOLocalRotate(new Vector3(0, 0, -360), 1, RotateMode.FastBeyond360).SetEase(Ease.InCubic);
             }
         }
         // Destroyed at 2.5 s, after both 1 s tween stages have ended.

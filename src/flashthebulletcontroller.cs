@@ -389,8 +389,8 @@ public class flashthebulletcontroller : MonoBehaviourPunCallbacks //ここのMon
 
                 attackcall(80, 2, 2);
 
-                // The fire status placed on player 2 is 60 scaled by boost. The mirrored player 2
-                // branch passes 20 and the player 1 panel position.
+                // The fire status placed on player 2 is 60 scaled by boost, as in the mirrored player
+                // 2 branch.
                 manager.statuscall(new Vector3(-3.7f, -5.5f, 0f), 2, 60 * (manager.boostget(1) + 2) / 2, 11, 27000, "炎弾", 5000);
 
                 var particle = Instantiate(bombhitparticle);
@@ -729,7 +729,7 @@ public class flashthebulletcontroller : MonoBehaviourPunCallbacks //ここのMon
 
                 attackcall(80, 1, 2);
 
-                manager.statuscall(new Vector3(-3.7f, -5.5f, 0f), 1, 20 * (manager.boostget(2) + 2) / 2, 11, 27000, "炎弾", 5000);
+                manager.statuscall(new Vector3(-3.7f, -5.5f, 0f), 1, 60 * (manager.boostget(2) + 2) / 2, 11, 27000, "炎弾", 5000);
 
                 var particle = Instantiate(bombhitparticle);
                 particle.transform.position = firebullet.transform.position;

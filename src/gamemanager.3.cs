@@ -1270,11 +1270,11 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                                         yakedoguardp = yakedoguardp * 100;
                                         yakedoguardp = yakedoguardp / (100 - seconddefdown[j]);
                                     }
-                                    if (yakedopurym <= 0)
+                                    if (yakedopurym <= 10)
                                     {
                                         yakedopurym = 10;
                                     }
-                                    if (yakedoguardp <= 0)
+                                    if (yakedoguardp <= 10)
                                     {
                                         yakedoguardp = 10;
                                     }

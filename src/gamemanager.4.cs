@@ -318,7 +318,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                                         }
                                         else
                                         {
-                                            photonView.RPC("calldamage", RpcTarget.AllViaServer, 1, 25, damage, "damagecut");
+                                            photonView.RPC("calldamage", RpcTarget.AllViaServer, 1, 30, damage, "damagecut");
                                             photonView.RPC("decreaseshield", RpcTarget.AllViaServer, 1, damage, i);
                                             damage = 0;
                                         }

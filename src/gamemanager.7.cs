@@ -63,7 +63,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         }
         if(target == 1 && firsthp[0] > 0){
             if(secondlife != 1 || secondhp[0] > 0){
-                float shakemultiple = damage * 40 / firstmaxhp[0];
+                float shakemultiple = damage * 40f / firstmaxhp[0];
                 if(shakemultiple > 40){
                     shakemultiple = 40;
                 }
@@ -87,7 +87,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             }
         }else if(target == 2 && secondhp[0] > 0){
             if(firstlife != 1 || firsthp[0] > 0){
-                float shakemultiple = damage * 40 / secondmaxhp[0];
+                float shakemultiple = damage * 40f / secondmaxhp[0];
                 if(shakemultiple > 40){
                     shakemultiple = 40;
                 }

@@ -23,8 +23,8 @@ public class gamesetcontroller : MonoBehaviour
         Random.Range(1, 3);
         float a = Random.Range(0.0f, 0.1f);
 		if (pos <= 2) {
-			// pos 1 starts 1000 left of the rest position, pos 2 starts 500 left.
-			transform.localPosition = new Vector3(defaultpos.x-1000+500*(pos-1), defaultpos.y, defaultpos.z);
+			// pos 1 starts 500 left of the rest position, pos 2 starts 500 right.
+			transform.localPosition = new Vector3(defaultpos.x-500+1000*(pos-1), defaultpos.y, defaultpos.z);
 			DOVirtual.DelayedCall(a, () => {
 				transform.DOLocalMove(defaultpos, 0.25f, false).SetEase(Ease.OutExpo);
 				transform.localScale = new Vector3(1f,0f,1f);

@@ -87,7 +87,7 @@ public class magicalaminimalismcontroller : MonoBehaviourPunCallbacks
             {
                 if (manager.firstmp[0] >= 60)
                 {
-                    secontroller.PlayOneShot(statusreadyse);
+                    secontroller.PlayOneShot(firechargese);
                     animator.SetTrigger("burningtrigger");
                     actcode = 15;
                     coolset(1, 4500);

@@ -38,7 +38,7 @@ public class raikoballcontroller : MonoBehaviourPunCallbacks
           speedy=-(transform.position.y+4)/(transform.position.x-targetposx)*speed;
           speedchangey= UnityEngine.Random.Range(-10f, 25f);
           speedy=speedy+speedchangey;
-          speeddownratey=speedchangey/-(transform.position.y+4)/(transform.position.x-targetposx)*speed*2;
+          speeddownratey=-speedchangey/(transform.position.x-targetposx)*speed*2;
       }else{
           speedx=UnityEngine.Random.Range(15f, 40f);targetposx=UnityEngine.Random.Range(4f,6f);
           speedy=-(transform.position.y+4)/(-transform.position.x+targetposx)*speedx;

@@ -197,8 +197,7 @@ public class resultcontroller : MonoBehaviour
                 characters[i] = Instantiate(characterobjects[menucontroller.getcharanum()[i]]);
                 characters[i].transform.SetParent(bmoboards[i].transform);
                 characters[i].transform.localEulerAngles = new Vector3(0, 0, 0);
-                // Only player 1's characters are scaled by 1.16. Player 2's keep their prefab
-                // scale.
+                // Your own characters are scaled by 1.16, for player 2 as well.
                 characters[i].transform.localScale = new Vector3(1.16f * characters[i].transform.localScale.x, 1.16f * characters[i].transform.localScale.y, 1f);
 
                 characters[i].transform.localPosition = getcharacterpos(menucontroller.getcharanum()[i]);
@@ -263,6 +262,7 @@ public class resultcontroller : MonoBehaviour
                 characters[i] = Instantiate(characterobjects[menucontroller.getcharanum()[i]]);
                 characters[i].transform.SetParent(bmoboards[i].transform);
                 characters[i].transform.localEulerAngles = new Vector3(0, 0, 0);
+                characters[i].transform.localScale = new Vector3(1.16f * characters[i].transform.localScale.x, 1.16f * characters[i].transform.localScale.y, 1f);
                 characters[i].transform.localPosition = getcharacterpos(menucontroller.getcharanum()[i]);
 
                 var ii = i;

@@ -1,4 +1,4 @@
-// Issue 7's mended slips, each seen through the game: the side 2 fighter's skills driven by gamemanager's
+// The mended slips, each seen through the game: the side 2 fighter's skills driven by gamemanager's
 // own RPCs (actiontrigger, boostactivate) during the intro, before the computer plays; the menu's draw of
 // the computer team; the practice opponent's name.
 using System.Linq;
@@ -91,6 +91,15 @@ public class slipstests
             clean(s);
         }
         Assert.True(burned);
+        // flashthebullet's fire shot: side 2 burns side 1 at rate 60 × (0+2)/2, as side 1's shot does
+        using (var s = versus(0, 1, 2))
+        {
+            var g = gm;
+            act(6, 0);                                                           // 炎弾
+            s.run(3f);
+            Assert.Contains(g.secondmpw[0] * 60 / 100, get<int[]>(g, "firstyakedodamage"));
+            clean(s);
+        }
         // raikoball: ATK/MPW/DEF down at -15 × (1+2)/2 = -22
         bool lowered = false;
         for (int seed = 1; seed <= 8 && !lowered; seed++)
@@ -100,7 +109,14 @@ public class slipstests
             var g = gm;
             int[] before = { g.getstatus(1, 1), g.getstatus(2, 1), g.getstatus(3, 1) };
             act(6, 1);                                                           // 雷鼓六電大玉撃
-            s.run(6.5f);
+            var last = new System.Collections.Generic.Dictionary<raikoballcontroller, Vector3>();
+            for (int f = 0; f < (int)(6.5f / Engine.step); f++)
+            {
+                s.run(Engine.step);
+                foreach (var b in Object.FindObjectsOfType<raikoballcontroller>()) last[b] = b.transform.position;
+            }
+            Assert.Equal(6, last.Count);                                         // each ball lands on the line y = -4
+            Assert.All(last.Values, p => Assert.InRange(p.y, -4.5f, -3.5f));
             Assert.True(g.gamestarttime < 0);
             for (int k = 0; k < 3; k++)
             {
