@@ -1,4 +1,4 @@
-// The tutorial from the menu (issue 6): page 1's info views and page 2's tips, then page 0's battle
+// The tutorial from the menu: page 1's info views and page 2's tips, then page 0's battle
 // against the scarecrow, driven line by line with S and trying each command the lines ask for.
 using System.Collections.Generic;
 using Xunit;
