@@ -702,15 +702,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 if (place == 1)
                 {
                     Instantiate(healparticle).transform.position = new Vector3(-4.5f, -4.2f, 0);
-                    int healguardcalc = 100;
+                    int healmpwrate = 100;
                     for (int i = 0; i <= 9; i++)
                     {
-                        healguardcalc = healguardcalc * (100 + firstmpwup[i]);
-                        healguardcalc = healguardcalc / 100;
-                        healguardcalc = healguardcalc * 100;
-                        healguardcalc = healguardcalc / (100 - firstmpwdown[i]);
+                        healmpwrate = healmpwrate * (100 + firstmpwup[i]);
+                        healmpwrate = healmpwrate / 100;
+                        healmpwrate = healmpwrate * 100;
+                        healmpwrate = healmpwrate / (100 - firstmpwdown[i]);
                     }
-                    healpoint = firstmpw[0] * healguardcalc / 100 * rate / 100;
+                    healpoint = firstmpw[0] * healmpwrate / 100 * rate / 100;
                     if (healpoint > firstmaxhp[0] - firsthp[0])
                     {
                         healpoint = firstmaxhp[0] - firsthp[0];
@@ -723,15 +723,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 else
                 {
                     Instantiate(healparticle).transform.position = new Vector3(4.5f, -4.2f, 0);
-                    int healguardcalc = 100;
+                    int healmpwrate = 100;
                     for (int i = 0; i <= 9; i++)
                     {
-                        healguardcalc = healguardcalc * (100 + secondmpwup[i]);
-                        healguardcalc = healguardcalc / 100;
-                        healguardcalc = healguardcalc * 100;
-                        healguardcalc = healguardcalc / (100 - secondmpwdown[i]);
+                        healmpwrate = healmpwrate * (100 + secondmpwup[i]);
+                        healmpwrate = healmpwrate / 100;
+                        healmpwrate = healmpwrate * 100;
+                        healmpwrate = healmpwrate / (100 - secondmpwdown[i]);
                     }
-                    healpoint = secondmpw[0] * healguardcalc / 100 * rate / 100;
+                    healpoint = secondmpw[0] * healmpwrate / 100 * rate / 100;
                     if (healpoint > secondmaxhp[0] - secondhp[0])
                     {
                         healpoint = secondmaxhp[0] - secondhp[0];
@@ -751,15 +751,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 if (place == 1)
                 {
                     Instantiate(mphealparticle).transform.position = new Vector3(-4.5f, -4.2f, 0);
-                    int healguardcalc = 100;
+                    int healmpwrate = 100;
                     for (int i = 0; i <= 9; i++)
                     {
-                        healguardcalc = healguardcalc * (100 + firstmpwup[i]);
-                        healguardcalc = healguardcalc / 100;
-                        healguardcalc = healguardcalc * 100;
-                        healguardcalc = healguardcalc / (100 - firstmpwdown[i]);
+                        healmpwrate = healmpwrate * (100 + firstmpwup[i]);
+                        healmpwrate = healmpwrate / 100;
+                        healmpwrate = healmpwrate * 100;
+                        healmpwrate = healmpwrate / (100 - firstmpwdown[i]);
                     }
-                    mphealpoint = firstmpw[0] * healguardcalc / 100 * rate / 100;
+                    mphealpoint = firstmpw[0] * healmpwrate / 100 * rate / 100;
                     if (mphealpoint > firstmaxmp[0] - firstmp[0])
                     {
                         mphealpoint = firstmaxmp[0] - firstmp[0];
@@ -772,15 +772,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 else
                 {
                     Instantiate(mphealparticle).transform.position = new Vector3(4.5f, -4.2f, 0);
-                    int healguardcalc = 100;
+                    int healmpwrate = 100;
                     for (int i = 0; i <= 9; i++)
                     {
-                        healguardcalc = healguardcalc * (100 + secondmpwup[i]);
-                        healguardcalc = healguardcalc / 100;
-                        healguardcalc = healguardcalc * 100;
-                        healguardcalc = healguardcalc / (100 - secondmpwdown[i]);
+                        healmpwrate = healmpwrate * (100 + secondmpwup[i]);
+                        healmpwrate = healmpwrate / 100;
+                        healmpwrate = healmpwrate * 100;
+                        healmpwrate = healmpwrate / (100 - secondmpwdown[i]);
                     }
-                    mphealpoint = secondmpw[0] * healguardcalc / 100 * rate / 100;
+                    mphealpoint = secondmpw[0] * healmpwrate / 100 * rate / 100;
                     if (mphealpoint > secondmaxmp[0] - secondmp[0])
                     {
                         mphealpoint = secondmaxmp[0] - secondmp[0];
@@ -1189,14 +1189,14 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                             {
                                 if (firstyakedotime[i] < 0)
                                 {
-                                    int yakedopurym = 100;
+                                    int yakedompwrate = 100;
                                     int yakedoguardp;
                                     for (int j = 0; j <= 9; j++)
                                     {
-                                        yakedopurym = yakedopurym * (100 + secondmpwup[j]);
-                                        yakedopurym = yakedopurym / 100;
-                                        yakedopurym = yakedopurym * 100;
-                                        yakedopurym = yakedopurym / (100 - secondmpwdown[j]);
+                                        yakedompwrate = yakedompwrate * (100 + secondmpwup[j]);
+                                        yakedompwrate = yakedompwrate / 100;
+                                        yakedompwrate = yakedompwrate * 100;
+                                        yakedompwrate = yakedompwrate / (100 - secondmpwdown[j]);
                                     }
                                     yakedoguardp = 100;
                                     for (int j = 0; j <= 9; j++)
@@ -1206,15 +1206,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                                         yakedoguardp = yakedoguardp * 100;
                                         yakedoguardp = yakedoguardp / (100 - firstdefdown[j]);
                                     }
-                                    if (yakedopurym <= 10)
+                                    if (yakedompwrate <= 10)
                                     {
-                                        yakedopurym = 10;
+                                        yakedompwrate = 10;
                                     }
                                     if (yakedoguardp <= 10)
                                     {
                                         yakedoguardp = 10;
                                     }
-                                    firstyakedodamage[i] = secondmpw[0] * yakedopurym / 100 * rate / 100;
+                                    firstyakedodamage[i] = secondmpw[0] * yakedompwrate / 100 * rate / 100;
                                     boostresetcall(1, 3);
                                     firstyakedotime[i] = time;
                                     firstyakedospan[i] = span;
@@ -1253,14 +1253,14 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                             {
                                 if (secondyakedotime[i] < 0)
                                 {
-                                    int yakedopurym = 100;
+                                    int yakedompwrate = 100;
                                     int yakedoguardp;
                                     for (int j = 0; j <= 9; j++)
                                     {
-                                        yakedopurym = yakedopurym * (100 + firstmpwup[j]);
-                                        yakedopurym = yakedopurym / 100;
-                                        yakedopurym = yakedopurym * 100;
-                                        yakedopurym = yakedopurym / (100 - firstmpwdown[j]);
+                                        yakedompwrate = yakedompwrate * (100 + firstmpwup[j]);
+                                        yakedompwrate = yakedompwrate / 100;
+                                        yakedompwrate = yakedompwrate * 100;
+                                        yakedompwrate = yakedompwrate / (100 - firstmpwdown[j]);
                                     }
                                     yakedoguardp = 100;
                                     for (int j = 0; j <= 9; j++)
@@ -1270,15 +1270,15 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                                         yakedoguardp = yakedoguardp * 100;
                                         yakedoguardp = yakedoguardp / (100 - seconddefdown[j]);
                                     }
-                                    if (yakedopurym <= 10)
+                                    if (yakedompwrate <= 10)
                                     {
-                                        yakedopurym = 10;
+                                        yakedompwrate = 10;
                                     }
                                     if (yakedoguardp <= 10)
                                     {
                                         yakedoguardp = 10;
                                     }
-                                    secondyakedodamage[i] = firstmpw[0] * yakedopurym / 100 * rate / 100;
+                                    secondyakedodamage[i] = firstmpw[0] * yakedompwrate / 100 * rate / 100;
                                     boostresetcall(2, 3);
                                     secondyakedotime[i] = time;
                                     secondyakedospan[i] = span;

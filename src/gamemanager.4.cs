@@ -584,7 +584,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                                         }
                                     }
                                 }
-                                #region skilldss
+                                #region skillcasting
                                 boostresetcall(2, 3);
                                 #endregion skillcasting
                                 int calleffectdamage = 0;
@@ -702,12 +702,11 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     #endregion attackcalls
     /// <summary>
     /// Returns one side's current stat after its up/down slots: 1 for attack, 2 for magic power, 3
-    /// for defence and 4 for bsp. Any other code returns 0. Despite the variable's name, the result
-    /// is a stat, not damage. Example: attack 200 with a rate of 150 gives 300.
+    /// for defence and 4 for bsp. Any other code returns 0. Example: attack 200 with a rate of 150 gives 300.
     /// </summary>
     public int getstatus(int atk1mpw2def3, int target) //atk 1 def 3 magic 2 boost 4
     {
-        int damage = 0;
+        int statvalue = 0;
         if (target == 1) // first getvalue
         {
             if (atk1mpw2def3 == 1)
@@ -723,7 +722,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 // The same floor of 10% used in attackcall, so the values reported here match what
                 // a hit would use.
                 if (firstatkxyz <= 10) { firstatkxyz = 10; }
-                damage = firstatk[0] * firstatkxyz / 100;
+                statvalue = firstatk[0] * firstatkxyz / 100;
             }
             else if (atk1mpw2def3 == 2)
             {
@@ -736,7 +735,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     firstmpwxyz /= (100 - firstmpwdown[i]);
                 }
                 if (firstmpwxyz <= 10) { firstmpwxyz = 10; }
-                damage = firstmpw[0] * firstmpwxyz / 100;
+                statvalue = firstmpw[0] * firstmpwxyz / 100;
             }
             else if (atk1mpw2def3 == 3)
             {
@@ -749,7 +748,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     firstdefxyz /= (100 - firstdefdown[i]);
                 }
                 if (firstdefxyz <= 10) { firstdefxyz = 10; }
-                damage = firstdef[0] * firstdefxyz / 100;
+                statvalue = firstdef[0] * firstdefxyz / 100;
             }
             else if (atk1mpw2def3 == 4)
             {
@@ -762,7 +761,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     firstbspxyz /= (100 - firstbspdown[i]);
                 }
                 if (firstbspxyz <= 10) { firstbspxyz = 10; }
-                damage = firstbsp[0] * firstbspxyz/ 100;
+                statvalue = firstbsp[0] * firstbspxyz/ 100;
 
             }
         }
@@ -779,7 +778,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     secondatkxyz /= (100 - secondatkdown[i]);
                 }
                 if (secondatkxyz <= 10) { secondatkxyz = 10; }
-                damage = secondatk[0] * secondatkxyz / 100;
+                statvalue = secondatk[0] * secondatkxyz / 100;
             }
             else if (atk1mpw2def3 == 2)
             {
@@ -792,7 +791,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     secondmpwxyz /= (100 - secondmpwdown[i]);
                 }
                 if (secondmpwxyz <= 10) { secondmpwxyz = 10; }
-                damage = secondmpw[0] * secondmpwxyz / 100;
+                statvalue = secondmpw[0] * secondmpwxyz / 100;
             }
             else if (atk1mpw2def3 == 3)
             {
@@ -805,7 +804,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     seconddefxyz /= (100 - seconddefdown[i]);
                 }
                 if (seconddefxyz <= 10) { seconddefxyz = 10; }
-                damage = seconddef[0] * seconddefxyz / 100;
+                statvalue = seconddef[0] * seconddefxyz / 100;
             }
             else if (atk1mpw2def3 == 4)
             {
@@ -818,10 +817,10 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                     secondbspxyz /= (100 - secondbspdown[i]);
                 }
                 if (secondbspxyz <= 10) { secondbspxyz = 10; }
-                damage = secondbsp[0] * secondbspxyz / 100;
+                statvalue = secondbsp[0] * secondbspxyz / 100;
             }
         }
-        return damage;
+        return statvalue;
     }
     /// <summary>
     /// Returns the raw guardpoint, where 10 means no guard. Any side number other than 1 reads the

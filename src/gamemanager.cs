@@ -327,14 +327,14 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     }
     public static int getlife(int num)//それぞれのlp
     {
-        int lp;
+        int life;
         if(num==1){
-            lp=firstlifestatic;
+            life=firstlifestatic;
         }
         else{
-            lp=secondlifestatic;
+            life=secondlifestatic;
         }
-        return lp;
+        return life;
     }
     /// <summary>
     /// Returns the stored array itself; any num other than 1 means side 2.

@@ -409,32 +409,32 @@ public class resultcontroller : MonoBehaviour
             // 200 below subtracts 1. Integer division truncates toward zero, so a gap of 399 gives
             // 1 and -399 gives -1. Example: enemy 3000, you 1800, so 1200 / 200 = 6 and a win
             // becomes 100 + 6 = 106.
-            int temp = (enemylp - yourlp) / 200;
+            int lpgapbonus = (enemylp - yourlp) / 200;
 
             // The clamp only caps one side per outcome: a winner's penalty stops at -20 and a
             // loser's relief stops at +20. A winner far below the opponent and a loser far above
             // are left unclamped.
-            if (temp < -20 && iswin == true)
+            if (lpgapbonus < -20 && iswin == true)
             {
-                temp = -20;
+                lpgapbonus = -20;
             }
-            if (temp > 20 && iswin == false)
+            if (lpgapbonus > 20 && iswin == false)
             {
-                temp = 20;
+                lpgapbonus = 20;
             }
 
-            if (temp < 0)
+            if (lpgapbonus < 0)
             {
-                lpadjusttext.GetComponent<Text>().DOText("LP差補正" + temp.ToString(), 0.2f, true, ScrambleMode.None).SetEase(Ease.Linear);
+                lpadjusttext.GetComponent<Text>().DOText("LP差補正" + lpgapbonus.ToString(), 0.2f, true, ScrambleMode.None).SetEase(Ease.Linear);
             }
             else
             {
-                lpadjusttext.GetComponent<Text>().DOText("LP差補正+" + temp.ToString(), 0.2f, true, ScrambleMode.None).SetEase(Ease.Linear);
+                lpadjusttext.GetComponent<Text>().DOText("LP差補正+" + lpgapbonus.ToString(), 0.2f, true, ScrambleMode.None).SetEase(Ease.Linear);
             }
             // This tween runs 0.2 s, and the tier step at 5.0 s reads getlp at its own start. The
             // 0.3 s gap between the two steps lets this tween finish first; shortening the gap
             // would multiply a value still in mid-tween.
-            DOTween.To(() => getlp, (int n) => getlp = n, getlp + temp, 0.2f);
+            DOTween.To(() => getlp, (int n) => getlp = n, getlp + lpgapbonus, 0.2f);
             lpadjusttext.transform.DOLocalMoveX(98.2f, 0.2f);
         });
 
