@@ -16,7 +16,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         secontroller.PlayOneShot(damageshieldse);
         if(target == 1){
             firstdamageshield[i] -= decrease;
-            GameObject damageparticle = Instantiate(damageshieldparticle) as GameObject;
+            GameObject damageparticle = Instantiate(damageshieldparticle);
             damageparticle.transform.position = new Vector3(-5, -2.5f, 0);
             damageparticle.transform.localScale = new Vector3(1, 1, 1);
             if(firstdamageshield[i] <= 0){
@@ -26,7 +26,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             }
         }else{
             seconddamageshield[i] -= decrease;
-            GameObject damageparticle = Instantiate(damageshieldparticle) as GameObject;
+            GameObject damageparticle = Instantiate(damageshieldparticle);
             damageparticle.transform.position = new Vector3(5f, -2.5f, 0f);
             damageparticle.transform.localScale = new Vector3(-1, 1, 1);
             if(seconddamageshield[i] <= 0){
@@ -44,13 +44,13 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         secontroller.PlayOneShot(defbreakse);
         if(place == 1){
             for(int i = 0; i < 4; i++){
-                GameObject defgo = Instantiate(defbreaks[i]) as GameObject;
+                GameObject defgo = Instantiate(defbreaks[i]);
                 defgo.transform.position = new Vector3(-4.5f, -3.5f, 0);
             }
             calldamage(1, 25, 0, "防御無視");
         }else{
             for(int i = 0; i < 4; i++){
-                GameObject defgo = Instantiate(defbreaks[i]) as GameObject;
+                GameObject defgo = Instantiate(defbreaks[i]);
                 defgo.transform.position = new Vector3(+4.5f, -3.5f, 0);
             }
             calldamage(2, 25, 0, "防御無視");
@@ -140,7 +140,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             firstboostactive = use;
             firstboost -= use;
             for(int i = 0; i < use; i++){
-                GameObject boostwave = Instantiate(boostwaveparticle) as GameObject;
+                GameObject boostwave = Instantiate(boostwaveparticle);
                 boostwave.transform.position = new Vector3(-5, -2.5f, 0);
             }
         }else{
@@ -151,7 +151,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             secondboostactive = use;
             secondboost -= use;
             for(int i = 0; i < use; i++){
-                GameObject boostwave = Instantiate(boostwaveparticle) as GameObject;
+                GameObject boostwave = Instantiate(boostwaveparticle);
                 boostwave.transform.position = new Vector3(5, -2.5f, 0);
             }
         }
@@ -246,7 +246,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
     [PunRPC] public void prechangetrigger(int playernumber, int changenumber, bool killed = false){
         secontroller.PlayOneShot(warpse);
         if(playernumber == 1){
-            GameObject changego = Instantiate(changeobject) as GameObject;
+            GameObject changego = Instantiate(changeobject);
             changego.transform.position = new Vector3(-4.5f, -2.5f, 0);
             cooltime[0] = 2000;
             if(!killed){
@@ -265,7 +265,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
                 DOTween.To(()=> firstchangebareffect[2], n => firstchangebareffect[2] = n, 1, 1);
             }
         }else{
-            GameObject changego = Instantiate(changeobject) as GameObject;
+            GameObject changego = Instantiate(changeobject);
             changego.transform.position = new Vector3(4.5f, -2.5f, 0);
             cooltime[1] = 2000;
             if(!killed){

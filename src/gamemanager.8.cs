@@ -502,7 +502,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             {
                 Destroy(firstboostguard);
             }
-            firstboostguard = (GameObject)Instantiate(boostguardparticle);
+            firstboostguard = Instantiate(boostguardparticle);
             firstboostguard.transform.position = new Vector3(-4.5f, -2.5f, 0f);
             // The local player sees the guard texts and a small hop of the first command button
             // from 75 back down to 45, plus a full spin of the command arrow.
@@ -536,7 +536,7 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
             {
                 Destroy(secondboostguard);
             }
-            secondboostguard = (GameObject)Instantiate(boostguardparticle);
+            secondboostguard = Instantiate(boostguardparticle);
             secondboostguard.transform.position = new Vector3(4.5f, -2.5f, 0f);
             if (yournumber == 2)
             {
@@ -568,28 +568,28 @@ public partial class gamemanager : MonoBehaviourPunCallbacks
         {
             if (boostused)
             {
-                GameObject bp = (GameObject)Instantiate(guardbparticle);
-                bp.transform.position = new Vector3(-5f, -2.5f, 0f);
-                bp.transform.localScale = new Vector3(1f, 1f, 1f);
+                GameObject guardbgo = Instantiate(guardbparticle);
+                guardbgo.transform.position = new Vector3(-5f, -2.5f, 0f);
+                guardbgo.transform.localScale = new Vector3(1f, 1f, 1f);
                 return;
             }
-            GameObject p = (GameObject)Instantiate(guardparticle);
-            p.transform.position = new Vector3(-5f, -2.5f, 0f);
-            p.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject leftguardgo = Instantiate(guardparticle);
+            leftguardgo.transform.position = new Vector3(-5f, -2.5f, 0f);
+            leftguardgo.transform.localScale = new Vector3(1f, 1f, 1f);
 			return;
         }
         if (boostused)
         {
-            GameObject bp = (GameObject)Instantiate(guardbparticle);
-            bp.transform.position = new Vector3(5f, -2.5f, 0f);
-            bp.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject guardbgo = Instantiate(guardbparticle);
+            guardbgo.transform.position = new Vector3(5f, -2.5f, 0f);
+            guardbgo.transform.localScale = new Vector3(1f, 1f, 1f);
             return;
         }
-        GameObject p2 = (GameObject)Instantiate(guardparticle);
-        p2.transform.position = new Vector3(5f, -2.5f, 0f);
+        GameObject rightguardgo = Instantiate(guardparticle);
+        rightguardgo.transform.position = new Vector3(5f, -2.5f, 0f);
         // The plain right-side particle is mirrored with X scale -1; the right-side boosted
         // particle keeps scale 1.
-        p2.transform.localScale = new Vector3(-1f, 1f, 1f);
+        rightguardgo.transform.localScale = new Vector3(-1f, 1f, 1f);
     }
 
     /// <summary>
