@@ -452,12 +452,12 @@ public class menucontroller : MonoBehaviour
 				{
 					if(i != mode)
 					{
-						(titletexts[i]).transform.DOLocalMove(new Vector3(-200f,titletexts[i].transform.localPosition.y - 22.040873f,0),0.3f);
-						(maintitletexts2[i]).GetComponent<TextMeshProUGUI>().color = new Color(0.5764706f,0.5764706f,0.5764706f,0.0f);
+						titletexts[i].transform.DOLocalMove(new Vector3(-200f,titletexts[i].transform.localPosition.y - 22.040873f,0),0.3f);
+						maintitletexts2[i].GetComponent<TextMeshProUGUI>().color = new Color(0.5764706f,0.5764706f,0.5764706f,0.0f);
 					}
 					else
 					{
-						(maintitletexts2[i]).GetComponent<TextMeshProUGUI>().color = new Color(0.5764706f,0.5764706f,0.5764706f,1.0f);
+						maintitletexts2[i].GetComponent<TextMeshProUGUI>().color = new Color(0.5764706f,0.5764706f,0.5764706f,1.0f);
 					}
 				}
 				// Locks input until the 0.3 s and 0.6 s delayed animations below have finished.
@@ -987,21 +987,21 @@ public class menucontroller : MonoBehaviour
 			else if(Input.GetKeyDown(KeyCode.RightArrow) && movebindtime < 0 && buildwindowpos == 8 && changecharanum < 3)
 			{
 				secontroller.PlayOneShot(cursorse);
-				(changewhite3).GetComponent<RectTransform>().DOSizeDelta(new Vector2(300,675.78f),0.15f);
+				changewhite3.GetComponent<RectTransform>().DOSizeDelta(new Vector2(300,675.78f),0.15f);
 				DOVirtual.DelayedCall(0.3f,()=>{
 					secontroller.PlayOneShot(movese);
 					changecharacterset(1);
-					(changewhite3).GetComponent<RectTransform>().DOSizeDelta(new Vector2(0.0f,675.78f),0.3f).SetEase(Ease.InSine);
+					changewhite3.GetComponent<RectTransform>().DOSizeDelta(new Vector2(0.0f,675.78f),0.3f).SetEase(Ease.InSine);
 				},true);
 			}
 			else if(Input.GetKeyDown(KeyCode.LeftArrow) && movebindtime < 0 && buildwindowpos == 8&&changecharanum > 0)
 			{
 				secontroller.PlayOneShot(cursorse);
-				(changewhite3).GetComponent<RectTransform>().DOSizeDelta(new Vector2(300,675.78f),0.15f);
+				changewhite3.GetComponent<RectTransform>().DOSizeDelta(new Vector2(300,675.78f),0.15f);
 				DOVirtual.DelayedCall(0.3f,()=>{
 					secontroller.PlayOneShot(movese);
 					changecharacterset(-1);
-					(changewhite3).GetComponent<RectTransform>().DOSizeDelta(new Vector2(0.0f,675.78f),0.3f).SetEase(Ease.InSine);
+					changewhite3.GetComponent<RectTransform>().DOSizeDelta(new Vector2(0.0f,675.78f),0.3f).SetEase(Ease.InSine);
 				},true);
 			}
 			else if(Input.GetKeyDown(KeyCode.DownArrow) && movebindtime < 0 && buildwindowpos == 8)
@@ -1465,11 +1465,11 @@ public class menucontroller : MonoBehaviour
 	{
 		// The font tween lambda captures this copy so it keeps targeting the old entry after mode
 		// changes.
-		int staticmode = mode;
+		int oldmode = mode;
 		
-		(backs[mode]).GetComponent<RectTransform>().DOSizeDelta(new Vector2(backsizes[mode].x,0),0.2f);
+		backs[mode].GetComponent<RectTransform>().DOSizeDelta(new Vector2(backsizes[mode].x,0),0.2f);
 		titletexts[mode].transform.DOLocalRotate(new Vector3(0.0f,0.0f,10.0f),0.2f,RotateMode.Fast);
-		DOTween.To(()=>fontsizes[staticmode], (n) => fontsizes[staticmode] = n, 10, 0.2f);
+		DOTween.To(()=>fontsizes[oldmode], (n) => fontsizes[oldmode] = n, 10, 0.2f);
 		if(plus < 0)
 		{
 			// The entry being left is put back in the list. Example: mode 3 moving up gives y =
@@ -1649,25 +1649,25 @@ public class menucontroller : MonoBehaviour
 						statusdetailtexts[i].GetComponent<Text>().DOText("ATK " + atk[i/3].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
 						// ATK, MPW and DEF bars are full at 80, and MP at 300. Example: ATK 60
 						// gives 0.75.
-						statusdetails[i].GetComponent<Image>().DOFillAmount((float)(atk[i/3]/80.0f),0.3f);
+						statusdetails[i].GetComponent<Image>().DOFillAmount(atk[i/3]/80.0f,0.3f);
 						statusdetails[i].GetComponent<Image>().color = new Color(1.0f,0.5f,0.5f,1);
 					}
 					if(i % 3 == 1)
 					{
 						statusdetailtexts[i].GetComponent<Text>().DOText("MPW " + mpw[(i-1)/3].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-						statusdetails[i].GetComponent<Image>().DOFillAmount((float)(mpw[(i-1)/3]/80.0f),0.3f);
+						statusdetails[i].GetComponent<Image>().DOFillAmount(mpw[(i-1)/3]/80.0f,0.3f);
 						statusdetails[i].GetComponent<Image>().color = new Color(0.8f,0.4f,1.0f,1);
 					}
 					if(i % 3 == 2)
 					{
 						statusdetailtexts[i].GetComponent<Text>().DOText("DEF " + def[(i-2)/3].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-						statusdetails[i].GetComponent<Image>().DOFillAmount((float)(def[(i-2)/3]/80.0f),0.3f);
+						statusdetails[i].GetComponent<Image>().DOFillAmount(def[(i-2)/3]/80.0f,0.3f);
 						statusdetails[i].GetComponent<Image>().color = new Color(0.5f,0.5f,1.0f,1);
 						
 					}
 					if(i < 3)
 					{
-						statusdetails[9+i].GetComponent<Image>().DOFillAmount((float)0,0.3f);
+						statusdetails[9+i].GetComponent<Image>().DOFillAmount(0f,0.3f);
 						statusdetailtexts[9+i].GetComponent<Text>().DOText("",0.3f,true, ScrambleMode.None);
 					}
 					break;
@@ -1675,13 +1675,13 @@ public class menucontroller : MonoBehaviour
 					if(i % 3 == 0)
 					{
 						statusdetailtexts[i].GetComponent<Text>().DOText("MP " + mp[i/3].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-						statusdetails[i].GetComponent<Image>().DOFillAmount((float)(mp[i/3]/300.0f),0.3f);
+						statusdetails[i].GetComponent<Image>().DOFillAmount(mp[i/3]/300.0f,0.3f);
 						statusdetails[i].GetComponent<Image>().color = new Color(1.0f,0.5f,1.0f,1);
 					}
 					if(i % 3 == 1)
 					{
 						statusdetailtexts[i].GetComponent<Text>().DOText("BSP " + bsp[(i-1)/3].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-						statusdetails[i].GetComponent<Image>().DOFillAmount((float)(bsp[(i-1)/3]/100.0f),0.3f);
+						statusdetails[i].GetComponent<Image>().DOFillAmount(bsp[(i-1)/3]/100.0f,0.3f);
 						statusdetails[i].GetComponent<Image>().color = new Color(1.0f,0.7f,0.3f,1);
 					}
 					if(i % 3 == 2)
@@ -1718,7 +1718,7 @@ public class menucontroller : MonoBehaviour
 						statusdetails[i].GetComponent<Image>().color = new Color(0.8f,0.4f,1.0f,1);
 						if(i < 3)
 						{
-							statusdetails[9+i].GetComponent<Image>().DOFillAmount((float)0,0.3f);
+							statusdetails[9+i].GetComponent<Image>().DOFillAmount(0f,0.3f);
 							statusdetailtexts[9+i].GetComponent<Text>().DOText("",0.3f,true, ScrambleMode.None);
 						}
 						break;
@@ -1729,7 +1729,7 @@ public class menucontroller : MonoBehaviour
 					// 0, 1 or 2 of fighter i, and the extra rows 9+i hold its intro.
 					if(i < 3)
 					{
-						statusdetails[9+i].GetComponent<Image>().DOFillAmount((float)1,0.3f);
+						statusdetails[9+i].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetails[i*3].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetails[i*3].GetComponent<Image>().color = new Color(1.0f,0.5f,0.5f,1);
 						statusdetailtexts[i*3].GetComponent<Text>().DOText(attackname[i*3 + (statusdetailnum - 4)],0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
@@ -1741,7 +1741,7 @@ public class menucontroller : MonoBehaviour
 				case 9:
 					if(i < 3)
 					{
-						statusdetails[9+i].GetComponent<Image>().DOFillAmount((float)1,0.3f);
+						statusdetails[9+i].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetails[i*3].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetails[i*3].GetComponent<Image>().color = new Color(0.8f,0.4f,1.0f,1);
 						statusdetailtexts[i*3].GetComponent<Text>().DOText(magicname[i*3 + (statusdetailnum - 7)],0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
@@ -1751,7 +1751,7 @@ public class menucontroller : MonoBehaviour
 				case 10:
 					if(i < 3)
 					{
-						statusdetails[9+i].GetComponent<Image>().DOFillAmount((float)1,0.3f);
+						statusdetails[9+i].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetails[i *3].GetComponent<Image>().DOFillAmount(1f,0.3f);
 						statusdetailtexts[i*3].GetComponent<Text>().DOText(getjobname(job[i],false),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
 						statusdetailtexts[9+i].GetComponent<Text>().DOText(intro[i],0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
@@ -1955,18 +1955,18 @@ public class menucontroller : MonoBehaviour
 		{
 			changecharanum++;
 		}
-		changeatktext.GetComponent<Text>().DOText("ATK " + (charaatks[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-		changeatkgauge.GetComponent<Image>().DOFillAmount((float)(charaatks[changecharanum]/80.0f),0.3f);
-		changempwtext.GetComponent<Text>().DOText("MPW " + (charampws[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-		changempwgauge.GetComponent<Image>().DOFillAmount((float)(charampws[changecharanum]/80.0f),0.3f);
-		changedeftext.GetComponent<Text>().DOText("DEF " + (charadefs[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-		changedefgauge.GetComponent<Image>().DOFillAmount((float)(charadefs[changecharanum]/80.0f),0.3f);
+		changeatktext.GetComponent<Text>().DOText("ATK " + charaatks[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changeatkgauge.GetComponent<Image>().DOFillAmount(charaatks[changecharanum]/80.0f,0.3f);
+		changempwtext.GetComponent<Text>().DOText("MPW " + charampws[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changempwgauge.GetComponent<Image>().DOFillAmount(charampws[changecharanum]/80.0f,0.3f);
+		changedeftext.GetComponent<Text>().DOText("DEF " + charadefs[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changedefgauge.GetComponent<Image>().DOFillAmount(charadefs[changecharanum]/80.0f,0.3f);
 		
-		changehptext.GetComponent<Text>().DOText("HP " + (charahps[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changehptext.GetComponent<Text>().DOText("HP " + charahps[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
 		// The HP bar is full at 800, and BSP here at 80, while the detail page uses 100 for BSP.
-		changehpgauge.GetComponent<Image>().DOFillAmount((float)(charahps[changecharanum]/800.0f),0.3f);
-		changemptext.GetComponent<Text>().DOText("MP " + (charamps[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-		changempgauge.GetComponent<Image>().DOFillAmount((float)(charamps[changecharanum]/300.0f),0.3f);
+		changehpgauge.GetComponent<Image>().DOFillAmount(charahps[changecharanum]/800.0f,0.3f);
+		changemptext.GetComponent<Text>().DOText("MP " + charamps[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changempgauge.GetComponent<Image>().DOFillAmount(charamps[changecharanum]/300.0f,0.3f);
 		changeasptext.GetComponent<Text>().DOText("ASP " + charaasps[changecharanum],0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
 		if(charaasps[changecharanum] == "速い")
 		{
@@ -1980,8 +1980,8 @@ public class menucontroller : MonoBehaviour
 		{
 			changeaspgauge.GetComponent<Image>().DOFillAmount(0.3f,0.3f);
 		}
-		changebsptext.GetComponent<Text>().DOText("BSP " + (charabsps[changecharanum]).ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
-		changebspgauge.GetComponent<Image>().DOFillAmount((float)(charabsps[changecharanum]/80.0f),0.3f);
+		changebsptext.GetComponent<Text>().DOText("BSP " + charabsps[changecharanum].ToString("D"),0.3f,true, ScrambleMode.All).SetEase(Ease.Linear);
+		changebspgauge.GetComponent<Image>().DOFillAmount(charabsps[changecharanum]/80.0f,0.3f);
 		changeattacknamegauge.GetComponent<Image>().DOFillAmount(0.8f,0.3f);
 		changemagicnamegauge.GetComponent<Image>().DOFillAmount(0.8f,0.3f);
 		changeattacknametext.GetComponent<Text>().DOText("・" + charaattacknames1[changecharanum] + "\n" + "・" + charaattacknames2[changecharanum] + "\n" + "・" +
@@ -2101,14 +2101,14 @@ public class menucontroller : MonoBehaviour
 			float winrate = 100*PlayerPrefs.GetInt("COMPUTERWIN" + cpulevel.ToString("D"),0)/(float)PlayerPrefs.GetInt("PLAYEDCOMPUTERMATCH" + cpulevel.ToString("D"),0);
 			float loserate = 100*PlayerPrefs.GetInt("COMPUTERLOSE" + cpulevel.ToString("D"),0)/(float)PlayerPrefs.GetInt("PLAYEDCOMPUTERMATCH" + cpulevel.ToString("D"),0);
 			float perfectrate = 100*PlayerPrefs.GetInt("COMPUTERPERFECT" + cpulevel.ToString("D"),0)/(float)PlayerPrefs.GetInt("PLAYEDCOMPUTERMATCH" + cpulevel.ToString("D"),0);
-			float leguelose03rate = 100*PlayerPrefs.GetInt("COMPUTER03LOSE" + cpulevel.ToString("D"),0)/(float)PlayerPrefs.GetInt("PLAYEDCOMPUTERMATCH" + cpulevel.ToString("D"),0);
+			float computerlose03rate = 100*PlayerPrefs.GetInt("COMPUTER03LOSE" + cpulevel.ToString("D"),0)/(float)PlayerPrefs.GetInt("PLAYEDCOMPUTERMATCH" + cpulevel.ToString("D"),0);
 			computerwinratetext.GetComponent<TextMeshProUGUI>().text = winrate.ToString("F1") + "%";
 		computerloseratetext.GetComponent<TextMeshProUGUI>().text  = loserate.ToString("F1") + "%";
 		computerperfectratetext.GetComponent<TextMeshProUGUI>().text  = perfectrate.ToString("F1") + "%";
-		computer03loseratetext.GetComponent<TextMeshProUGUI>().text  = leguelose03rate.ToString("F1") + "%";
+		computer03loseratetext.GetComponent<TextMeshProUGUI>().text  = computerlose03rate.ToString("F1") + "%";
 		computerwinbar.GetComponent<Image>().fillAmount = winrate/100.0f;
 		computerperfectbar.GetComponent<Image>().fillAmount = perfectrate/100.0f;
-		computer03losebar.GetComponent<Image>().fillAmount = leguelose03rate/100.0f;
+		computer03losebar.GetComponent<Image>().fillAmount = computerlose03rate/100.0f;
 		}
 	}
 	public void setsevolume(bool isplus)
