@@ -248,7 +248,7 @@ public class flashthebulletcontroller : MonoBehaviourPunCallbacks //ここのMon
 
             }
 
-            // The step time is 5016 ms, which is 16 ms before the 5166 ms cooldown set for this
+            // The step time is 5016 ms, which is 150 ms before the 5166 ms cooldown set for this
             // attack.
             if (actcode == 11 && timing1 > 4900 + 100 + 16)
             {
@@ -733,8 +733,6 @@ public class flashthebulletcontroller : MonoBehaviourPunCallbacks //ここのMon
 
                 var particle = Instantiate(bombhitparticle);
                 particle.transform.position = firebullet.transform.position;
-
-                firebullet.transform.position = new Vector3(100000f, 0f, 0f);
 
                 firebullet.transform.position = new Vector3(100000f, 0f, 0f);
             }

@@ -67,7 +67,7 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
             if (manager.firsthp[0] > 0) {
                 // Milliseconds since player 1's action started; every step threshold below is
                 // compared with it.
-                int a = currenttime - manager.firstactionstarttime;
+                int time = currenttime - manager.firstactionstarttime;
                 if (manager.triggernum1 == 1) {
                     if (manager.firsthp[0] > 0) {
                         secontroller.PlayOneShot(boomerangse);
@@ -134,67 +134,67 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                 // The step checks follow the trigger checks, so a skill started this frame can
                 // advance in the same frame once its time has passed.
                 if (actcode == 1) {
-                    if (a > 1450) {
+                    if (time > 1450) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave1);
-                        a0.transform.position = new Vector3(-2.4f, -3.5f, 0f);
-                        // Damage is scaled by (boost + 2) / 2 in integer math: boost 0 gives x1,
-                        // boost 1 gives x1 (3/2 rounds down), boost 2 gives x2.
-                        a0.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave1);
+                        wave.transform.position = new Vector3(-2.4f, -3.5f, 0f);
+                        // Damage is scaled by (boost + 2) / 2, multiplying first: boost 0 gives x1,
+                        // boost 1 gives x1.5, boost 2 gives x2.
+                        wave.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 2) {
-                    if (a > 2166) {
+                    if (time > 2166) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave2);
-                        a0.transform.position = new Vector3(-2.5f, -1.8f, 0f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave2);
+                        wave.transform.position = new Vector3(-2.5f, -1.8f, 0f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 3) {
-                    if (a > 2833) {
+                    if (time > 2833) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave2);
-                        a0.transform.position = new Vector3(-2.5f, -1.1f, 0f);
-                        a0.transform.eulerAngles = new Vector3(0, 0, -15f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave2);
+                        wave.transform.position = new Vector3(-2.5f, -1.1f, 0f);
+                        wave.transform.eulerAngles = new Vector3(0, 0, -15f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 // Attack boost is reset only after the full 5500 ms cooldown, so all three waves
                 // use the boosted value.
                 if (actcode == 4) {
-                    if (a > 5500) {
+                    if (time > 5500) {
                         actcode += 1;
                         boostreset(1, 1);
                     }
                 }
                 if (actcode == 6) {
-                    if (a > 2500) {
+                    if (time > 2500) {
                         actcode += 1;
                         manager.statuscall(new Vector3(-5f,-5.5f,0f), 1, 30 * (manager.boostget(1) + 2) / 2, 6, 40000, "富湧の気", 0);
                     }
                 }
                 if (actcode == 7) {
-                    if (a > 4500) {
+                    if (time > 4500) {
                         actcode += 1;
                         boostreset(1, 1);
                     }
                 }
                 if (actcode == 10) {
-                    if (a > 1500) {
+                    if (time > 1500) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(tsubamewave);
-                        a0.transform.position = new Vector3(-2.9f, -0.8f, 0f);
-                        a0.transform.eulerAngles = new Vector3(0, 0, -12f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(tsubamewave);
+                        wave.transform.position = new Vector3(-2.9f, -0.8f, 0f);
+                        wave.transform.eulerAngles = new Vector3(0, 0, -12f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(2, manager.getstatus(1,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 11) {
-                    if (a > 1750) {
+                    if (time > 1750) {
                         actcode += 1;
                         // A swap happens only with at least two fighters left. Only the owning
                         // client or an offline game starts it, while both clients show the sphere.
@@ -204,14 +204,14 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                             }
                         }
                         if (manager.firstlife >= 2) {
-                            GameObject a0 = Instantiate(changesphere);
-                            a0.transform.position = new Vector3(-5.5f, 0f, 0f);
+                            GameObject sphere = Instantiate(changesphere);
+                            sphere.transform.position = new Vector3(-5.5f, 0f, 0f);
                         }
                     }
                 }
                 // The swap completes 1000 ms after it was prepared.
                 if (actcode == 12) {
-                    if (a > 2750) {
+                    if (time > 2750) {
                         actcode += 1;
                         if (manager.firstlife >= 2) {
                             if (manager.yournumber == 1 || menucontroller.getoffline()) {
@@ -221,46 +221,46 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                     }
                 }
                 if (actcode == 15) {
-					if (a > 2000) {
+					if (time > 2000) {
 						actcode += 1;
 						manager.statuscall(new Vector3(-4.1f, -5.5f, 0f), 1, 2 + manager.boostget(1), 7, 30000, "M・Bチャージ", 0);
 						}
 				}
 				if (actcode == 16) {
-					if (a > 3500) {
+					if (time > 3500) {
 						actcode += 1;
 						manager.boostreset(1, 2);
 					}
 				}
 				if (actcode == 20) {
-					if (a > 2000) {
+					if (time > 2000) {
 						actcode += 1;
 						// Duration also scales with boost: boost 2 gives 30000 * 4 / 2 = 60000 ms.
 						manager.statuscall(new Vector3(-4.1f, -5.5f, 0f), 1, 2 + manager.boostget(1), 8, 30000 * (2 + manager.boostget(1)) / 2, "常湧の気", 0);
 					}
 				}
 				if (actcode == 21) {
-					if (a > 3500) {
+					if (time > 3500) {
 						actcode += 1;
 						manager.boostreset(1, 2);
 					}
 				}
 				if (actcode == 25) {
-					if (a > 5000) {
+					if (time > 5000) {
 						actcode += 1;
 						secontroller.PlayOneShot(thunderballse);
 						// One ball per raikos entry, so the array needs at least six assigned
 						// objects.
 						for (int i = 0;i < 6; i++) {
-							GameObject s = Instantiate(raikoball);
-							s.transform.position = raikos[i].transform.position;
+							GameObject ball = Instantiate(raikoball);
+							ball.transform.position = raikos[i].transform.position;
 							// Uses status (2, 1) rather than (1, 1) like the sword skills.
-							s.GetComponent<raikoballcontroller>().targetset(2, manager.getstatus(2,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
+							ball.GetComponent<raikoballcontroller>().targetset(2, manager.getstatus(2,1) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp);
 						}
 					}
 				}
 				if (actcode == 26) {
-					if (a > 7000) {
+					if (time > 7000) {
                     	actcode += 1;
                     	manager.boostreset(1, 2);
                 	}
@@ -275,7 +275,7 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
             if (manager.secondhp[0] > 0) {
                 // The player 2 branch mirrors player 1 with X positions and rotations mirrored and
                 // targets swapped.
-                int a = currenttime - manager.secondactionstarttime;
+                int time = currenttime - manager.secondactionstarttime;
                 if (manager.triggernum2 == 1) {
                     if (manager.secondhp[0] > 0) {
                         secontroller.PlayOneShot(boomerangse);
@@ -337,65 +337,65 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                     }
                 }
                 if (actcode == 1) {
-                    if (a > 1450) {
+                    if (time > 1450) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave1);
-                        a0.transform.position = new Vector3(2.4f, -3.5f, 0f);
-						a0.transform.eulerAngles = new Vector3(0f, 0f, 180f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave1);
+                        wave.transform.position = new Vector3(2.4f, -3.5f, 0f);
+						wave.transform.eulerAngles = new Vector3(0f, 0f, 180f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 2) {
-                    if (a > 2166) {
+                    if (time > 2166) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave2);
-                        a0.transform.position = new Vector3(2.5f, -1.8f, 0f);
-						a0.transform.eulerAngles = new Vector3(0f, 0f, 180f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave2);
+                        wave.transform.position = new Vector3(2.5f, -1.8f, 0f);
+						wave.transform.eulerAngles = new Vector3(0f, 0f, 180f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 3) {
-                    if (a > 2833) {
+                    if (time > 2833) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(swordwave2);
-                        a0.transform.position = new Vector3(2.5f, -1.1f, 0f);
-						a0.transform.eulerAngles = new Vector3(0f, 0f, -165f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(swordwave2);
+                        wave.transform.position = new Vector3(2.5f, -1.1f, 0f);
+						wave.transform.eulerAngles = new Vector3(0f, 0f, -165f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 4) {
-                    if (a > 5500) {
+                    if (time > 5500) {
                         actcode += 1;
                         boostreset(2, 1);
                     }
                 }
                 if (actcode == 6) {
-                    if (a > 2500) {
+                    if (time > 2500) {
                         actcode += 1;
                         manager.statuscall(new Vector3(5f,-5.5f,0f), 2, 30 * (manager.boostget(2) + 2) / 2, 6, 40000, "富湧の気", 0);
                     }
                 }
                 if (actcode == 7) {
-                    if (a > 4500) {
+                    if (time > 4500) {
                         actcode += 1;
                         boostreset(2, 1);
                     }
                 }
                 if (actcode == 10) {
-                    if (a > 1500) {
+                    if (time > 1500) {
                         secontroller.PlayOneShot(swordse);
                         actcode += 1;
-                        GameObject a0 = Instantiate(tsubamewave);
-                        a0.transform.position = new Vector3(2.9f, -0.8f, 0f);
-						a0.transform.eulerAngles = new Vector3(0f, 0f, -168f);
-                        a0.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
+                        GameObject wave = Instantiate(tsubamewave);
+                        wave.transform.position = new Vector3(2.9f, -0.8f, 0f);
+						wave.transform.eulerAngles = new Vector3(0f, 0f, -168f);
+                        wave.GetComponent<shidenwavecontroller>().targetset(1, manager.getstatus(1,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
                     }
                 }
                 if (actcode == 11) {
-                    if (a > 1750) {
+                    if (time > 1750) {
                         actcode += 1;
                         if (manager.secondlife >= 2) {
                             if (manager.yournumber == 2 || menucontroller.getoffline()) {
@@ -403,13 +403,13 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                             }
                         }
                         if (manager.secondlife >= 2) {
-                            GameObject a0 = Instantiate(changesphere);
-                            a0.transform.position = new Vector3(5.5f, 0f, 0f);
+                            GameObject sphere = Instantiate(changesphere);
+                            sphere.transform.position = new Vector3(5.5f, 0f, 0f);
                         }
                     }
                 }
                 if (actcode == 12) {
-                    if (a > 2750) {
+                    if (time > 2750) {
                         actcode += 1;
                         if (manager.secondlife >= 2) {
                             if (manager.yournumber == 2 || menucontroller.getoffline()) {
@@ -419,42 +419,42 @@ public class machthundervoltcontroller : MonoBehaviourPunCallbacks
                     }
                 }
                 if (actcode == 15) {
-					if (a > 2000) {
+					if (time > 2000) {
 						actcode += 1;
 						manager.statuscall(new Vector3(4.1f, -5.5f, 0), 2, 2 + manager.boostget(2), 7, 30000, "M・Bチャージ", 0);
 						}
 				}
 				if (actcode == 16) {
-					if (a > 3500) {
+					if (time > 3500) {
 						actcode += 1;
 						manager.boostreset(2, 2);
 					}
 				}
 				if (actcode == 20) {
-					if (a > 2000) {
+					if (time > 2000) {
 						actcode += 1;
 						manager.statuscall(new Vector3(4.1f, -5.5f, 0), 2, 2 + manager.boostget(2), 8, 30000 * (2 + manager.boostget(2)) / 2, "常湧の気", 0);
 					}
 				}
 				if (actcode == 21) {
-					if (a > 3500) {
+					if (time > 3500) {
 						actcode += 1;
 						manager.boostreset(2, 2);
 					}
 				}
 				if (actcode == 25) {
-					if (a > 5000) {
+					if (time > 5000) {
 						secontroller.PlayOneShot(thunderballse);
 						actcode += 1;
 						for (int i = 0;i < 6; i++) {
-							GameObject s = Instantiate(raikoball);
-							s.transform.position = raikos[i].transform.position;
-							s.GetComponent<raikoballcontroller>().targetset(1, manager.getstatus(2,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
+							GameObject ball = Instantiate(raikoball);
+							ball.transform.position = raikos[i].transform.position;
+							ball.GetComponent<raikoballcontroller>().targetset(1, manager.getstatus(2,2) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp);
 						}
 					}
 				}
 				if (actcode == 26) {
-					if (a > 7000) {
+					if (time > 7000) {
                     	actcode += 1;
                     	manager.boostreset(2, 2);
                 	}

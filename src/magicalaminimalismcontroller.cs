@@ -177,18 +177,18 @@ public class magicalaminimalismcontroller : MonoBehaviourPunCallbacks
                 fire1.transform.localScale = new Vector3(0f, 0f, 0f);
                 fire2.transform.localScale = new Vector3(0f, 0f, 0f);
                 fire3.transform.localScale = new Vector3(0f, 0f, 0f);
-                GameObject fire = Instantiate(magicafire); 
-                fire.transform.position = fire1.transform.position;
+                GameObject fireball1 = Instantiate(magicafire); 
+                fireball1.transform.position = fire1.transform.position;
                 // The last argument is a delay from the fireball's x position to x = 4.5 at 150
                 // per unit; a fire at x = -1.5 gets (4.5 - -1.5) * 150 = 900. The second player's
                 // version uses 4.5 + x because the target is at -4.5.
-                fire.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire1.transform.position.x) * 150f));
-                GameObject fire_ = Instantiate(magicafire);
-                fire_.transform.position = fire2.transform.position;
-                fire_.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire2.transform.position.x) * 150f));
-                GameObject fire__ = Instantiate(magicafire);
-                fire__.transform.position = fire3.transform.position;
-                fire__.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire3.transform.position.x) * 150f));
+                fireball1.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire1.transform.position.x) * 150f));
+                GameObject fireball2 = Instantiate(magicafire);
+                fireball2.transform.position = fire2.transform.position;
+                fireball2.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire2.transform.position.x) * 150f));
+                GameObject fireball3 = Instantiate(magicafire);
+                fireball3.transform.position = fire3.transform.position;
+                fireball3.GetComponent<magicafirecontroller>().targetset(2, (manager.getstatus(2, 1)) * (manager.boostget(1) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f - fire3.transform.position.x) * 150f));
             }
             if (actcode == 16 && time > 4500)
             {
@@ -375,15 +375,15 @@ public class magicalaminimalismcontroller : MonoBehaviourPunCallbacks
                 fire2.transform.localScale = new Vector3(0f, 0f, 0f);
                 fire3.transform.localScale = new Vector3(0f, 0f, 0f);
 
-                GameObject fire = Instantiate(magicafire); 
-                fire.transform.position = fire1.transform.position;
-                fire.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire1.transform.position.x) * 150f));
-                GameObject fire_ = Instantiate(magicafire);
-                fire_.transform.position = fire2.transform.position;
-                fire_.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire2.transform.position.x) * 150f));
-                GameObject fire__ = Instantiate(magicafire);
-                fire__.transform.position = fire3.transform.position;
-                fire__.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire3.transform.position.x) * 150f));
+                GameObject fireball1 = Instantiate(magicafire); 
+                fireball1.transform.position = fire1.transform.position;
+                fireball1.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire1.transform.position.x) * 150f));
+                GameObject fireball2 = Instantiate(magicafire);
+                fireball2.transform.position = fire2.transform.position;
+                fireball2.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire2.transform.position.x) * 150f));
+                GameObject fireball3 = Instantiate(magicafire);
+                fireball3.transform.position = fire3.transform.position;
+                fireball3.GetComponent<magicafirecontroller>().targetset(1, (manager.getstatus(2, 2)) * (manager.boostget(2) + 2) / 2, PhotonNetwork.ServerTimestamp, (int)((4.5f + fire3.transform.position.x) * 150f));
             }
             if (actcode == 16 && time > 4500)
             {
