@@ -61,12 +61,11 @@ public class avatercontroller : MonoBehaviourPunCallbacks, IPunObservable
             }
             else
             {
-                // Idle refills 2 per second, empty to full in 1 second, capped at maxstamina's
-                // value.
+                // Idle refills 2 per second, empty to full in 1 second, capped at maxstamina.
                 this.stamina += 2f * Time.deltaTime;
-                if (this.stamina > 2f)
+                if (this.stamina > this.maxstamina)
                 {
-                    this.stamina = 2f;
+                    this.stamina = this.maxstamina;
                 }
             }
         }

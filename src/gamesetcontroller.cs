@@ -21,11 +21,11 @@ public class gamesetcontroller : MonoBehaviour
          int pos = Random.Range(1,5);
         // The result is discarded, but the call still advances Unity's random state.
         Random.Range(1, 3);
-        float a = Random.Range(0.0f, 0.1f);
+        float delay = Random.Range(0.0f, 0.1f);
 		if (pos <= 2) {
 			// pos 1 starts 500 left of the rest position, pos 2 starts 500 right.
 			transform.localPosition = new Vector3(defaultpos.x-500+1000*(pos-1), defaultpos.y, defaultpos.z);
-			DOVirtual.DelayedCall(a, () => {
+			DOVirtual.DelayedCall(delay, () => {
 				transform.DOLocalMove(defaultpos, 0.25f, false).SetEase(Ease.OutExpo);
 				transform.localScale = new Vector3(1f,0f,1f);
 				transform.DOScaleY(1f, 0.25f).SetEase(Ease.OutExpo);
@@ -34,7 +34,7 @@ public class gamesetcontroller : MonoBehaviour
 		else {
 			// pos 3 starts 300 below the rest position, pos 4 starts 300 above.
 			transform.localPosition = new Vector3(defaultpos.x, defaultpos.y-300+600*(pos-3), defaultpos.z);
-			DOVirtual.DelayedCall(a, () => {
+			DOVirtual.DelayedCall(delay, () => {
 				transform.DOLocalMove(defaultpos, 0.25f, false).SetEase(Ease.OutExpo);
 				transform.localScale = new Vector3(0f,1f,1f);
 				transform.DOScaleX(1f, 0.25f).SetEase(Ease.OutExpo);
@@ -42,7 +42,7 @@ public class gamesetcontroller : MonoBehaviour
 		}
 		// Exit starts after the entry delay plus the hold time, so the hold is measured from the
 		// entry.
-		DOVirtual.DelayedCall(a+time, () => {
+		DOVirtual.DelayedCall(delay+time, () => {
 			if (pos <= 2) {
 				if (pos == 1) {
 				pos = 2;

@@ -52,21 +52,21 @@ public class magicafirecontroller : MonoBehaviourPunCallbacks
     // Update is called once per frame
     void Update()
     {
-        int ter = PhotonNetwork.ServerTimestamp - starttime;
+        int elapsedtime = PhotonNetwork.ServerTimestamp - starttime;
         if (actcount == 0) {
-            if (ter <= targettime) {
+            if (elapsedtime <= targettime) {
                 if (target == 2) {
                     // Spin speed falls off as impact gets closer. The sign depends on the target's
                     // side.
-                    transform.Rotate(new Vector3(0f, 0f, (targettime - ter) * Time.deltaTime / 2));
+                    transform.Rotate(new Vector3(0f, 0f, (targettime - elapsedtime) * Time.deltaTime / 2));
                 }
                 else {
-                    transform.Rotate(new Vector3(0f, 0f, -(targettime - ter) * Time.deltaTime / 2));
+                    transform.Rotate(new Vector3(0f, 0f, -(targettime - elapsedtime) * Time.deltaTime / 2));
                 }
             }
         }
         if (actcount == 0) {
-            if (ter >= targettime) {
+            if (elapsedtime >= targettime) {
                 actcount += 1;
                 Instantiate(particle).transform.position = transform.position;
                 // Only the attacker's client applies the hit (or the single client offline), so

@@ -9,7 +9,7 @@ public class samplemanager : MonoBehaviourPunCallbacks
         // Every client uses the same nickname.
         PhotonNetwork.NickName = "Player";
         
-        //PhoranoServerに接続する
+        //PhotonServerに接続する
         PhotonNetwork.ConnectUsingSettings();
     }
 
