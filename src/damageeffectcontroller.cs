@@ -21,7 +21,7 @@ public class damageeffectcontroller : MonoBehaviour
     public float secondeffectposition = -170;
     float firstpresentsize;
     float secondpresentsize;
-    float firstdecreasepotition;
+    float firstdecreaseposition;
     float seconddecreaseposition;
     public GameObject damagetext;
     public GameObject canvas;
@@ -56,9 +56,9 @@ public class damageeffectcontroller : MonoBehaviour
             {
                 // Each label keeps its own offset lowered by the same amount, so after the tween
                 // its y equals where it was placed and older labels appear to move up.
-                firstdecreasepotition -= (size + firstpresentsize) / 2;
+                firstdecreaseposition -= (size + firstpresentsize) / 2;
             }
-            damageinst.GetComponent<damagetextcontroller>().decreaseposition = firstdecreasepotition;
+            damageinst.GetComponent<damagetextcontroller>().decreaseposition = firstdecreaseposition;
             // Tweening the shared offset makes every label on this side slide together.
             DOTween.To(() => firsteffectposition, (n) => firsteffectposition = n, firstposition, 0.25f);
             damageinst.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
